@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace TellaDor.HUD
+{
+    /// <summary>
+    /// Empty placeholder type.
+    /// </summary>
+    [System.Obsolete("Not used core 2.0")]
+    public class GenericMainMenuComponent {}
+}
