@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using TellaDor.Configuration.SimulationConfiguration;
 using UnityEngine;
 using TellaDor.Configuration;
 

@@ -19,8 +19,8 @@ public class MouseDragPanel : MonoBehaviour, IDragHandler, IBeginDragHandler, IE
 
         Vector2 delta = newMousePosition - lastMousePosition;
         RectTransform thisRectTransform = gameObject.GetComponent<RectTransform>();
-        // Adding the current z to the z position doubles it on every drag.
-        Vector3 newPosition = thisRectTransform.position + new Vector3(delta.x, delta.y, this.transform.position.z);
+        // Only x and y move; z is kept (adding the current z would double it on every drag).
+        Vector3 newPosition = thisRectTransform.position + new Vector3(delta.x, delta.y, 0f);
 
         thisRectTransform.position = newPosition;
 

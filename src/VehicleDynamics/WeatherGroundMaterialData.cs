@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using VehiclePhysics.UtilityComponents;
 using VehiclePhysics;
 using TellaDor.Component;
 using TellaDor.Services;

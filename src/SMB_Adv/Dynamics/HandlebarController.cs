@@ -80,7 +80,7 @@ namespace SMB_Adv.Dynamics
 
             fallOffGenerator = GetComponent<VehicleDynamics.FallOffGenerator>();
             initialized = true;
-            Debug.Log("HandlebarController initialized");
+            UnityEngine.Debug.Log("HandlebarController initialized");
         }
 
         // ------- Exposed API -----------

@@ -1,4 +1,3 @@
-using TellaDor.SMBLogic;
 using UnityEngine;
 
 namespace SMB_Adv.Dynamics {

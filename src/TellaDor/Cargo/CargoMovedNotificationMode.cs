@@ -1,6 +1,5 @@
 using DG.Tweening;
 using TellaDor.Cargo;
-using TellaDor.Cargo.Config;
 using UnityEngine;
 using Zenject;
 

@@ -2,7 +2,7 @@ using System;
 using TellaDor.Services;
 using UnityEngine;
 using VehiclePhysics;
-using VehiclePhysics.Gearbox;
+using static VehiclePhysics.Gearbox;
 using VehicleDynamics;
 using GearboxEnumUtils = VehicleDynamics.GearboxEnumUtils;
 

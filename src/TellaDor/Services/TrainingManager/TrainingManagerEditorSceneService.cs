@@ -1,12 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using MojoSharp.Exercise;
-using PlayMaker;
 using RouteCreator;
 using RTG;
 using TellaDor.Configuration;
-using TellaDor.Gameplay.Walking;
 using TellaDor.Services;
 using TellaDor.Services.Network.Messages;
 using TellaDor.Utils;

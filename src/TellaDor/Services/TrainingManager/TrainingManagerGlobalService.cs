@@ -1,13 +1,11 @@
 using TellaDor.Configuration;
 using TellaDor.Services.Json;
-using TellaDor.Services.UndoSystem;
 using TellaDor.Utils;
 using SFB;
 using UnityEngine;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
-using PlayMaker;
 using System.Collections.Generic;
 using MojoSharp.Context;
 using System;

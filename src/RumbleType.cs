@@ -1,0 +1,6 @@
+/// <summary>
+/// Kinds of platform rumble.
+/// </summary>
+public enum RumbleType
+{
+}

@@ -1,0 +1,6 @@
+namespace TellaDor.Configuration
+{
+    public class ParamDB
+    {
+    }
+}

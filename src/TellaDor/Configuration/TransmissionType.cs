@@ -1,0 +1,8 @@
+namespace TellaDor.Configuration
+{
+    public enum TransmissionType
+    {
+        Manual,
+        Automatic
+    }
+}

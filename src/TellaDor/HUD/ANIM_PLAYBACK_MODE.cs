@@ -1,0 +1,9 @@
+namespace TellaDor.HUD
+{
+    public enum ANIM_PLAYBACK_MODE
+    {
+        ONCE,
+        LOOP,
+        PINGPONG
+    }
+}

@@ -1,0 +1,6 @@
+namespace TellaDor.HUD
+{
+    public class HCOM_AcceleratorHandler : HCOM_PedalHandler
+    {
+    }
+}

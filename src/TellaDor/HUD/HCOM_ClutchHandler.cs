@@ -1,0 +1,6 @@
+namespace TellaDor.HUD
+{
+    public class HCOM_ClutchHandler : HCOM_PedalHandler
+    {
+    }
+}

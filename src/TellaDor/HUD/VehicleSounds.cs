@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace VehicleDatabase
+{
+    /// <summary>
+    /// The prefabs that give a vehicle its sound: audio managers and audio pieces.
+    /// </summary>
+    public class VehicleSounds
+    {
+        public GameObject[] AudioManagers;
+        public GameObject[] audioPieces;
+    }
+}

@@ -1,0 +1,8 @@
+namespace TellaDor.Services.Audio
+{
+    public interface ISceneAudioManager
+    {
+        void Init();
+        void Finish();
+    }
+}

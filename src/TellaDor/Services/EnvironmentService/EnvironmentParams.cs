@@ -1,0 +1,14 @@
+namespace TellaDor.Services.EnvironmentService
+{
+    public class EnvironmentParams
+    {
+        public enum TModifiers
+        {
+            Weather,
+            Snow,
+            Wind,
+            Fog,
+            TimeOfDay
+        }
+    }
+}

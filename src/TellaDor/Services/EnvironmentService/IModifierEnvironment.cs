@@ -1,0 +1,9 @@
+namespace TellaDor.Services.EnvironmentService
+{
+    /// <summary>
+    /// One modifier of the environment (weather, snow, wind...).
+    /// </summary>
+    public interface IModifierEnvironment
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace TellaDor.Services
+{
+    /// <summary>
+    /// A target the driver is asked to reach.
+    /// </summary>
+    public interface ITargetValue
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace TellaDor.Services.Infraction
+{
+    public enum InfractionId
+    {
+        SecurityBelt
+    }
+}

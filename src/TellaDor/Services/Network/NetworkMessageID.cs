@@ -1,0 +1,17 @@
+namespace TellaDor.Services.Network
+{
+    /// <summary>
+    /// Identifies one registered message handler.
+    /// </summary>
+    public class NetworkMessageID
+    {
+        public NetMessageType Type { get; private set; }
+        public int Id { get; private set; }
+
+        public NetworkMessageID(NetMessageType type, int id)
+        {
+            Type = type;
+            Id = id;
+        }
+    }
+}

@@ -1,0 +1,68 @@
+using System;
+using Rewired;
+using UnityEngine;
+
+namespace TellaDor.Services
+{
+    /// <summary>
+    /// Input service over one Rewired player; ready once the player is found.
+    /// </summary>
+    public class RewiredInputService : MonoBehaviour, IInputService
+    {
+        [SerializeField] private string playerName = "Player0";
+
+        private Player player;
+
+        public string ServiceName => GetType().Name;
+        public bool IsServiceReady { get; private set; }
+        public event ServiceReady OnServiceReady;
+        public event ServiceInitializationFailed OnServiceFailed;
+
+        private void Awake()
+        {
+            Initialize();
+        }
+
+        public void Initialize()
+        {
+            if (IsServiceReady)
+            {
+                return;
+            }
+            player = ReInput.players.GetPlayer(playerName);
+            if (player == null)
+            {
+                OnServiceFailed?.Invoke(this, 1, 1, $"Rewired player {playerName} not found");
+                return;
+            }
+            IsServiceReady = true;
+            OnServiceReady?.Invoke(this);
+        }
+
+        public float GetAxis(int actionId) => player != null ? player.GetAxis(actionId) : 0f;
+
+        public bool GetButton(int actionId) => player != null && player.GetButton(actionId);
+
+        public bool GetButtonDown(int actionId) => player != null && player.GetButtonDown(actionId);
+
+        public void SubscribeButtonPressed(Action<InputEventData> handler, int actionId)
+        {
+            player?.AddInputEventDelegate(handler, UpdateLoopType.Update, InputActionEventType.ButtonJustPressed, actionId);
+        }
+
+        public void UnsubscribeButtonPressed(Action<InputEventData> handler, int actionId)
+        {
+            player?.RemoveInputEventDelegate(handler, UpdateLoopType.Update, InputActionEventType.ButtonJustPressed, actionId);
+        }
+
+        public void SubscribeButtonReleased(Action<InputEventData> handler, int actionId)
+        {
+            player?.AddInputEventDelegate(handler, UpdateLoopType.Update, InputActionEventType.ButtonJustReleased, actionId);
+        }
+
+        public void UnsubscribeButtonReleased(Action<InputEventData> handler, int actionId)
+        {
+            player?.RemoveInputEventDelegate(handler, UpdateLoopType.Update, InputActionEventType.ButtonJustReleased, actionId);
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace TellaDor.Services.TrainingManager
+{
+    public class CircuitLinePanelController : PanelController
+    {
+    }
+}

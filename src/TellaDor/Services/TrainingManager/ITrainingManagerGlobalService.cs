@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using TrainingManager;
+
+namespace TellaDor.Services
+{
+    public interface ITrainingManagerGlobalService : IService
+    {
+        void GlobalInitialization();
+        IExerciseTemplate LoadExercise(string path);
+        List<TMGoal> GetObjectives();
+        void Clear();
+        void SelectTMFile();
+        bool GetDisplayObjectives();
+        void SetDisplayObjectives(bool display);
+        Options GetOptions();
+    }
+}

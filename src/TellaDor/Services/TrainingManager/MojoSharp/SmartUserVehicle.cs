@@ -1,0 +1,6 @@
+namespace MojoSharp.SmartObjects
+{
+    public class SmartUserVehicle : SmartObject
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace TrainingManager
+{
+    public enum TMItemType
+    {
+        SpawnPoint,
+        Trigger,
+        Pallet,
+        Asset,
+        LogSimAsset
+    }
+}

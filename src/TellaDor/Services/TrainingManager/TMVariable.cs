@@ -1,0 +1,9 @@
+namespace TrainingManager
+{
+    /// <summary>
+    /// A variable of a training-manager exercise, as reported in the exercise result.
+    /// </summary>
+    public class TMVariable
+    {
+    }
+}

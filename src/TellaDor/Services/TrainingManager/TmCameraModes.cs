@@ -1,0 +1,8 @@
+namespace TellaDor.Services.TrainingManager
+{
+    public enum TmCameraModes
+    {
+        Mode2D,
+        Mode3D
+    }
+}

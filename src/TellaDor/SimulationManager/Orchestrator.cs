@@ -1,0 +1,68 @@
+using System;
+using System.Collections.Generic;
+using TellaDor.Services;
+
+namespace TellaDor.SimulationManager
+{
+    /// <summary>
+    /// Runs the scene flow: initialises the scene services, then the objects waiting for the
+    /// scene, then reports the load complete. At the exercise end the services are told so.
+    /// </summary>
+    public class Orchestrator : IOrchestrator
+    {
+        private readonly List<IInitializeInScene> _waiting = new List<IInitializeInScene>();
+        private readonly List<ISceneService> _services = new List<ISceneService>();
+
+        public bool OrchestratorReady { get; private set; }
+        public event Action OnLoadComplete;
+
+        public void SubscribeInitializeInScene(IInitializeInScene subscriber)
+        {
+            if (OrchestratorReady)
+            {
+                subscriber.InitializeInScene();
+            }
+            else if (!_waiting.Contains(subscriber))
+            {
+                _waiting.Add(subscriber);
+            }
+        }
+
+        public void InitializeScene(IExerciseConfiguration exerciseConfiguration, params ISceneService[] services)
+        {
+            _services.AddRange(services);
+            foreach (ISceneService service in services)
+            {
+                service.InitializeInScene(exerciseConfiguration);
+            }
+
+            OrchestratorReady = true;
+            IInitializeInScene[] waiting = _waiting.ToArray();
+            _waiting.Clear();
+            foreach (IInitializeInScene subscriber in waiting)
+            {
+                subscriber.InitializeInScene();
+            }
+
+            OnLoadComplete?.Invoke();
+        }
+
+        public void EndExercise()
+        {
+            foreach (ISceneService service in _services)
+            {
+                service.OnExerciseEndInScene();
+            }
+        }
+
+        public void FinalizeScene()
+        {
+            foreach (ISceneService service in _services)
+            {
+                service.FinalizeInScene();
+            }
+            _services.Clear();
+            OrchestratorReady = false;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace TellaDor.SimulatorModes
+{
+    public enum Mode
+    {
+        Student,
+        Instructor
+    }
+}

@@ -1,0 +1,9 @@
+namespace TellaDor.Vehicles
+{
+    public interface IUserVehicleBehaviourDeprecated
+    {
+        void OnUpdate();
+
+        void OnFixedUpdate();
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace VehicleDynamics
+{
+    public class Cargo
+    {
+        [Serializable]
+        public class Settings
+        {
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+namespace VehicleDynamics
+{
+    public class MachineryBladeComponent : MonoBehaviour, IMachineryBlade
+    {
+        public float LiftInput { get; private set; }
+
+        public float TiltInput { get; private set; }
+
+        public void SetLiftInput(float value)
+        {
+            LiftInput = value;
+        }
+
+        public void SetTiltInput(float value)
+        {
+            TiltInput = value;
+        }
+    }
+}

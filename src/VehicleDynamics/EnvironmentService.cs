@@ -1,0 +1,13 @@
+namespace VehicleDynamics
+{
+    public class EnvironmentService
+    {
+        public enum ThicknessSnowMode
+        {
+            Snow0,
+            Snow15,
+            Snow30,
+            Snow40
+        }
+    }
+}

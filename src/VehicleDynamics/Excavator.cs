@@ -1,0 +1,12 @@
+namespace VehicleDynamics
+{
+    public class Excavator
+    {
+        public enum ShovelType
+        {
+            Excavator,
+            BackhoeLoader,
+            MiniExcavator
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace VehicleDynamics
+{
+    public interface IEngine
+    {
+        bool IsWorking();
+
+        bool IsStalled();
+    }
+}

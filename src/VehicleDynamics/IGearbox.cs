@@ -1,0 +1,11 @@
+namespace VehicleDynamics
+{
+    public interface IGearbox
+    {
+        bool IsAutomatic();
+
+        int Gear();
+
+        AutomaticGearMode GetAutomaticMode();
+    }
+}

@@ -1,0 +1,11 @@
+namespace VehicleDynamics
+{
+    public interface IRipper
+    {
+        bool InputsBlocked { get; set; }
+
+        void SetLiftInput(float value);
+
+        void SetTiltInput(float value);
+    }
+}

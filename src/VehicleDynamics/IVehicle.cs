@@ -1,0 +1,11 @@
+using VehiclePhysics;
+
+namespace VehicleDynamics
+{
+    public interface IVehicle
+    {
+        VehicleBase VehicleBase { get; }
+
+        T GetInteriorComponent<T>();
+    }
+}

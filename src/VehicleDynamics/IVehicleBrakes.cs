@@ -1,0 +1,9 @@
+namespace VehicleDynamics
+{
+    public interface IVehicleBrakes
+    {
+        void SetFrontBrakeInput(float value);
+
+        void SetRearBrakeInput(float value);
+    }
+}

@@ -1,0 +1,9 @@
+namespace VehicleDynamics
+{
+    public interface IVehicleInput
+    {
+        float Throttle();
+
+        void SetHiddenBrake(float value);
+    }
+}

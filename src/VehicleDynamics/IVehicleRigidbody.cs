@@ -1,0 +1,9 @@
+namespace VehicleDynamics
+{
+    public interface IVehicleRigidbody
+    {
+        float SpeedInMeterPerSecond();
+
+        float SpeedInKilometersPerHour();
+    }
+}

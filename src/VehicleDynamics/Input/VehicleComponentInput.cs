@@ -1,0 +1,40 @@
+using System;
+using TellaDor.Services;
+
+namespace VehicleDynamics.Input
+{
+    /// <summary>
+    /// Module that drives one interior component of the vehicle.
+    /// </summary>
+    [Serializable]
+    public abstract class VehicleComponentInput<T> : BaseInputModule where T : class
+    {
+        protected T component;
+        private bool subscribed;
+
+        public override void Init(IVehicle v, IInputService inputService)
+        {
+            base.Init(v, inputService);
+            component = v.GetInteriorComponent<T>();
+            SubscribeToInputEvents();
+            subscribed = true;
+        }
+
+        protected virtual void SubscribeToInputEvents()
+        {
+        }
+
+        protected virtual void UnsubscribeToInputEvents()
+        {
+        }
+
+        public override void Dispose()
+        {
+            if (subscribed)
+            {
+                UnsubscribeToInputEvents();
+                subscribed = false;
+            }
+        }
+    }
+}

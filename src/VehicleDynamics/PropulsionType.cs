@@ -1,0 +1,9 @@
+namespace VehicleDynamics
+{
+    public enum PropulsionType
+    {
+        Combustion,
+        Electric,
+        Hybrid
+    }
+}

@@ -1,0 +1,7 @@
+namespace VehicleFactory
+{
+    public interface IVehicleConfigurationParser
+    {
+        T Parse<T>(string json);
+    }
+}

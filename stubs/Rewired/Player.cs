@@ -1,0 +1,139 @@
+// Stand-in for the Rewired input system's Player, its controllers and input events (not available here).
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+// Rewired's input event data, in the global namespace: callers see it without importing Rewired.
+public struct InputEventData
+{
+    public Rewired.Player player;
+    public int actionId;
+    public Rewired.InputActionEventType eventType;
+    public Rewired.UpdateLoopType updateLoop;
+}
+
+namespace Rewired
+{
+    public enum UpdateLoopType
+    {
+        Update,
+        FixedUpdate,
+        OnGUI
+    }
+
+    public enum InputActionEventType
+    {
+        ButtonJustPressed,
+        ButtonJustReleased
+    }
+
+    public class Controller
+    {
+        public string tag { get; set; } = "";
+    }
+
+    public class CustomController : Controller
+    {
+    }
+
+    public class Player
+    {
+        private class ActionState
+        {
+            public float value;
+            public int pressedFrame = int.MinValue;
+            public int releasedFrame = int.MinValue;
+        }
+
+        private class Subscription
+        {
+            public Action<InputEventData> callback;
+            public UpdateLoopType updateLoop;
+            public InputActionEventType eventType;
+            public int actionId;
+        }
+
+        private readonly Dictionary<int, ActionState> actions = new Dictionary<int, ActionState>();
+        private readonly List<Subscription> subscriptions = new List<Subscription>();
+
+        public int id { get; }
+        public string name { get; }
+        public ControllerHelper controllers { get; } = new ControllerHelper();
+
+        public Player(int id, string name)
+        {
+            this.id = id;
+            this.name = name;
+        }
+
+        private ActionState State(int actionId)
+        {
+            if (!actions.TryGetValue(actionId, out var state))
+                actions[actionId] = state = new ActionState();
+            return state;
+        }
+
+        public float GetAxis(int actionId) { return State(actionId).value; }
+        public bool GetButton(int actionId) { return State(actionId).value != 0f; }
+
+        // A change set between frames shows as down/up in the next frame (and at once to direct queries).
+        public bool GetButtonDown(int actionId)
+        {
+            var state = State(actionId);
+            return state.value != 0f && Time.frameCount - state.pressedFrame <= 1;
+        }
+
+        public bool GetButtonUp(int actionId)
+        {
+            var state = State(actionId);
+            return state.value == 0f && Time.frameCount - state.releasedFrame <= 1;
+        }
+
+        internal void SetValue(int actionId, float value)
+        {
+            var state = State(actionId);
+            bool was = state.value != 0f;
+            state.value = value;
+            bool now = value != 0f;
+            if (was == now)
+                return;
+            if (now)
+                state.pressedFrame = Time.frameCount;
+            else
+                state.releasedFrame = Time.frameCount;
+            var type = now ? InputActionEventType.ButtonJustPressed : InputActionEventType.ButtonJustReleased;
+            foreach (var s in subscriptions.ToArray())
+            {
+                if (s.actionId == actionId && s.eventType == type)
+                    s.callback(new InputEventData { player = this, actionId = actionId, eventType = type, updateLoop = s.updateLoop });
+            }
+        }
+
+        public void AddInputEventDelegate(Action<InputEventData> callback, UpdateLoopType updateLoop, InputActionEventType eventType, int actionId)
+        {
+            subscriptions.Add(new Subscription { callback = callback, updateLoop = updateLoop, eventType = eventType, actionId = actionId });
+        }
+
+        public void RemoveInputEventDelegate(Action<InputEventData> callback, UpdateLoopType updateLoop, InputActionEventType eventType, int actionId)
+        {
+            subscriptions.RemoveAll(s => s.callback == callback && s.updateLoop == updateLoop && s.eventType == eventType && s.actionId == actionId);
+        }
+
+        public sealed class ControllerHelper
+        {
+            private readonly List<Controller> list = new List<Controller>();
+
+            public void AddController(Controller controller) { list.Add(controller); }
+
+            public T GetControllerWithTag<T>(string tag) where T : Controller
+            {
+                foreach (var controller in list)
+                {
+                    if (controller is T match && controller.tag == tag)
+                        return match;
+                }
+                return null;
+            }
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using Xunit;
+
+public class LocalizationHandlerTests
+{
+    [Fact]
+    public void LaterDictionaryOverridesEarlierAndReferencesAreFollowed()
+    {
+        var handler = new LocalizationHandler();
+        handler.AddLanguageTexts("ui", new Dictionary<string, string> { { "OK", "Accept" }, { "Back", "Return" } });
+        handler.AddLanguageTexts("menu", new Dictionary<string, string> { { "ok", "Fine" }, { "a", "{B}" }, { "b", "{back}" }, { "broken", "{zz}" } });
+
+        Assert.Equal("Fine", handler.Get("Ok"));
+        Assert.Equal("Return", handler.Get("A"));
+        Assert.Equal("back", handler.GetReferencedKey("a"));
+        Assert.Equal("ui", handler.GetDictionaryOfKey("a"));
+        Assert.Equal("{zz}", handler.Get("broken"));
+        Assert.Equal(string.Empty, handler.Get("missing"));
+
+        handler.RemoveLanguageTexts("menu");
+        Assert.Equal("Accept", handler.Get("ok"));
+        Assert.Equal(string.Empty, handler.Get("a"));
+    }
+
+    [Fact]
+    public void GetFillsPlaceholders()
+    {
+        var handler = new LocalizationHandler();
+        handler.AddLanguageTexts("t", new Dictionary<string, string> { { "hi", "Hi {Name}, you are {age}" }, { "tail", "{n}!" } });
+
+        Assert.Equal("Hi Ana, you are 30", handler.Get("hi", new Dictionary<string, string> { { "name", "Ana" }, { "age", "30" } }));
+        Assert.Equal("7!", handler.Get("tail", new Dictionary<string, string> { { "n", "7" } }));
+    }
+}
