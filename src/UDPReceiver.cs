@@ -54,10 +54,9 @@ public class UDPReceiver
         udpClient = new UdpClient();
         receiveThread = new Thread(new ThreadStart(ReceiveData));
         receiveThread.IsBackground = true;
-        receiveThread.Start();
-        // Set after the thread starts; the loop checks it, so an early check may see false and end
-        // at once.
+        // Set before the thread starts, which checks it in its loop.
         listening = true;
+        receiveThread.Start();
 
         Debug.Log("UDPReceiver StartConnection");
     }

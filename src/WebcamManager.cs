@@ -65,8 +65,8 @@ public class WebcamManager : IWebcamManager
             return false;
         }
 
-        // responsability for toremove the "NULL" of de serial number
-        string remoteSerialNumber = _contextService.GetVariableValue<string>("Remote_Serial_Number").Replace("\0", "");
+        // responsability for toremove the "NULL" of de serial number (an unset serial stays null and matches no ID)
+        string remoteSerialNumber = _contextService.GetVariableValue<string>("Remote_Serial_Number")?.Replace("\0", "");
 
 
         // The lookup uses the serial with every NUL character removed, so a NUL-padded serial

@@ -31,6 +31,7 @@ public class WheelsDescriptor : BaseVehicleDescriptor
         public Axle()
         {
             index = 0;
+            uniqueWheel = new WheelDescriptor();
             leftWheel = new WheelDescriptor();
             rightWheel = new WheelDescriptor();
         }

@@ -18,7 +18,6 @@ namespace PathFinding {
                 }
                 return path;
             }
-            set { path = value; }
         }
     }
 }

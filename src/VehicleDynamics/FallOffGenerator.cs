@@ -92,8 +92,8 @@ namespace VehicleDynamics
             leanController.FallOffRequest();
             leanController.enabled = false;
 
-            // The sign of the torque picks which side the bike falls to; only the deprecated
-            // checks set it, so the active path keeps its last value.
+            // The sign of the torque picks which side the bike falls to (set by the check that
+            // found the fall).
             vehicle.cachedRigidbody.AddRelativeTorque(0, 0, sign * fallOffAcceleration, mode);
             IsFallOff = true;
             doFallOff = false;
@@ -125,6 +125,7 @@ namespace VehicleDynamics
             // reference before being compared with the curve's limit for the current speed.
             if (Mathf.Abs(TransformEuler(vehicle.cachedRigidbody.transform.eulerAngles.z) / leanController.MaxRollReferenceToNormalize) > maxLeanValue)
             {
+                sign = Mathf.Sign(TransformEuler(vehicle.cachedRigidbody.transform.eulerAngles.z));
                 doFallOff = true;
             }
         }
@@ -134,6 +135,7 @@ namespace VehicleDynamics
             // The threshold is a squared speed, so it is about 11.1 m/s of impact speed.
             if (vehicle.localImpactVelocity.sqrMagnitude > 123.45f)
             {
+                sign = Mathf.Sign(TransformEuler(vehicle.cachedRigidbody.transform.eulerAngles.z));
                 doFallOff = true;
             }
         }

@@ -58,6 +58,25 @@ namespace VehicleDynamics
             {
                 inputService = FindObjectOfType<RewiredInputService>();
             }
+            // The modules read and subscribe to the input service, so they wait until it is ready.
+            if (inputService == null || inputService.IsServiceReady)
+            {
+                InitModules();
+            }
+            else
+            {
+                inputService.OnServiceReady += OnInputServiceReady;
+            }
+        }
+
+        private void OnInputServiceReady(IService service)
+        {
+            inputService.OnServiceReady -= OnInputServiceReady;
+            InitModules();
+        }
+
+        private void InitModules()
+        {
             foreach (var module in inputModules)
             {
                 module.Init(this, inputService);
@@ -91,6 +110,10 @@ namespace VehicleDynamics
 
         private void OnDestroy()
         {
+            if (inputService != null)
+            {
+                inputService.OnServiceReady -= OnInputServiceReady;
+            }
             if (!started)
             {
                 return;

@@ -38,6 +38,14 @@ namespace UnityEngine.EventSystems
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
         public InputButton button { get; set; }
+        public RaycastResult pointerCurrentRaycast { get; set; }
+    }
+
+    // What the pointer's raycast hit (the host fills it, as the engine's raycasters do).
+    public struct RaycastResult
+    {
+        public GameObject gameObject;
+        public Vector3 worldPosition;
     }
 
     public class AxisEventData : BaseEventData

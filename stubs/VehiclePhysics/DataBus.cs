@@ -19,6 +19,7 @@ namespace VehiclePhysics
         public const int ManualGear = 4;
         public const int AutomaticGear = 5;
         public const int Key = 6;
+        public const int Clutch = 7;
     }
 
     public static class VehicleData

@@ -19,6 +19,7 @@ namespace SMB_Adv.Debug
         [SerializeField] SMBPermanentDrivingPanelController permanentDrivingPanelController;
         [SerializeField] SMB_Adv.DynamicsFileSettings.SMBDynamicsFileSettingsController fileSettingsController;
         [SerializeField] SMBTopbarTelemetryButton TelemetryButton;
+        [SerializeField] SMB_Adv.Motorbike.SMBIgnitionBlockerPanelController ignitionBlockerPanelController;
         
         [SerializeField] GameObject canvasDebug;
 
@@ -97,6 +98,7 @@ namespace SMB_Adv.Debug
             dynamicsDataPanelController.Init(this);
             permanentDrivingPanelController.Init(this);
             fileSettingsController.Init(this);
+            ignitionBlockerPanelController.Init(this);
             // The telemetry button needs the vehicle object before its telemetry toggle can act on
             // it.
             TelemetryButton.SetTelemtryObject(vehicle.gameObject);

@@ -37,7 +37,7 @@ namespace SMB_Adv.DynamicsFileSettings
 
         GroupViewControlller[] groupViewControlllers;
 
-        private RTAnimationCurve _rtAnimationCurve;
+        [SerializeField] private RTAnimationCurve _rtAnimationCurve;
         public RTAnimationCurve RtAnimationCurve
         {
             get
@@ -262,7 +262,7 @@ namespace SMB_Adv.DynamicsFileSettings
             // Only .json files are offered, single selection, starting in fileNamesRoot.
             string[] paths = StandaloneFileBrowser.OpenFilePanel("Settings Files", fileNamesRoot, extensions, false);
 
-            if (ObjectUtil.IsNotNull(paths))
+            if (ObjectUtil.IsNull(paths) || paths.Length == 0)
             {
                 return;
             }
@@ -310,7 +310,7 @@ namespace SMB_Adv.DynamicsFileSettings
         {
             Save(true);
 
-            if (!ObjectUtil.IsNotNull(_defaultSettingsFilePath))
+            if (ObjectUtil.IsNotNull(_defaultSettingsFilePath))
             {
                 PlayerPrefs.SetString("InitialSettingsFile", _defaultSettingsFilePath);
             }
@@ -336,8 +336,19 @@ namespace SMB_Adv.DynamicsFileSettings
             writer.Close();
         }
 
+        /// <summary>
+        /// Reads a file written by WriteToJSON: line i holds the values of settingItems[i], which
+        /// are put back into the item and shown in its view.
+        /// </summary>
         private void LoadFromJSON(string fullpath)
         {
+            string[] lines = File.ReadAllLines(fullpath);
+
+            for (int i = 0; i < settingItems.Count && i < lines.Length; i++)
+            {
+                JsonUtility.FromJsonOverwrite(lines[i], settingItems[i]);
+                settingItems[i].RefreshView();
+            }
         }
 }
 }

@@ -20,16 +20,19 @@ namespace SMB_Adv.Motorbike
 
         protected override void Init()
         {
+            ignitionController = FindObjectOfType<SMBIgnitionBlockerController>();
+            initialized = true;
         }
 
         // Update is called once per frame
         void Update()
         {
+            if (initialized)
+                UpdateVisualNotification();
         }
 
         /// <summary>
-        /// Requires ignitionController to be set first; nothing in this class assigns it, so a call
-        /// throws.
+        /// Requires ignitionController, which Init takes from the scene.
         /// </summary>
         private void UpdateVisualNotification()
         {

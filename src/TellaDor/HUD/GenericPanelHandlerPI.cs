@@ -244,12 +244,15 @@ namespace TellaDor.HUD
         {
             KeyState = keyState;
 
-            // Unlike the data-bus variant, key -1 does not stop a running lamp test, so the test
-            // can light the lamps again after this blanking.
+            // As in the data-bus variant, key -1 stops a running lamp test and blanks the panel.
             if (KeyState == 0 && !IsEngineRunning)
                 coroutineService.StartCoroutine(this, InitialAnimation());
             else if (KeyState == -1)
+            {
+                coroutineService.StopAllCoroutines(this);
+                IsInitialAnimation = false;
                 ForceDisplayIndicators(false);
+            }
         }
 
         protected virtual void DisplayIndicators(bool state)

@@ -22,7 +22,6 @@ namespace TellaDor.HUD
         {
             base.InitializeComponent(screen, descriptor);
             userVehicleHelper = hba.StaticInfo;
-            SubscribeToBus();
         }
 
         protected virtual void OnDestroy()
@@ -37,6 +36,7 @@ namespace TellaDor.HUD
         /// </summary>
         protected override void SubscribeToBus()
         {
+            base.SubscribeToBus();
             databus.SubscribeOnChangeValue(DataBusKey.BeamLights, OnValueLights);
             databus.SubscribeOnChangeValue(DataBusKey.FullBeamLights, OnValueLights);
             databus.SubscribeOnChangeValue(DataBusKey.PositionLights, OnValueLights);
@@ -44,6 +44,7 @@ namespace TellaDor.HUD
 
         protected override void UnsubscribeToBus()
         {
+            base.UnsubscribeToBus();
             databus.UnsubscribeOnChangeValue(DataBusKey.BeamLights, OnValueLights);
             databus.UnsubscribeOnChangeValue(DataBusKey.FullBeamLights, OnValueLights);
             databus.UnsubscribeOnChangeValue(DataBusKey.PositionLights, OnValueLights);

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 namespace VehicleDatabase
@@ -5,6 +6,7 @@ namespace VehicleDatabase
     /// <summary>
     /// The prefabs that give a vehicle its sound: audio managers and audio pieces.
     /// </summary>
+    [Serializable]
     public class VehicleSounds
     {
         public GameObject[] AudioManagers;

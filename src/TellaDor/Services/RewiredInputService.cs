@@ -5,7 +5,7 @@ using UnityEngine;
 namespace TellaDor.Services
 {
     /// <summary>
-    /// Input service over one Rewired player; ready once the player is found.
+    /// Input service over one Rewired player; ready once Rewired is ready and the player is found.
     /// </summary>
     public class RewiredInputService : MonoBehaviour, IInputService
     {
@@ -23,9 +23,14 @@ namespace TellaDor.Services
             Initialize();
         }
 
+        private void Update()
+        {
+            Initialize();
+        }
+
         public void Initialize()
         {
-            if (IsServiceReady)
+            if (IsServiceReady || !ReInput.isReady)
             {
                 return;
             }

@@ -13,6 +13,8 @@ namespace TellaDor.Services
     {
         private readonly List<Action> readyCallbacks = new List<Action>();
 
+        public VehicleSounds vehicleSounds;
+
         public string ServiceName => GetType().Name;
         public bool IsServiceReady { get; private set; }
         public event ServiceReady OnServiceReady;
@@ -28,6 +30,10 @@ namespace TellaDor.Services
             {
                 OnServiceFailed?.Invoke(this, 1, 1, "No user vehicle in the scene");
                 return;
+            }
+            if (StaticInfo.VehicleSounds == null)
+            {
+                StaticInfo.VehicleSounds = vehicleSounds;
             }
             SetMainVehicle(vehicle, StaticInfo);
         }

@@ -1,15 +1,20 @@
 using System;
 using System.Collections.Generic;
 using TellaDor.Services;
+using Zenject;
 
 namespace TellaDor.SimulationManager
 {
     /// <summary>
     /// Runs the scene flow: initialises the scene services, then the objects waiting for the
     /// scene, then reports the load complete. At the exercise end the services are told so.
+    /// The program starts it as the scene context initialises: the global services first, then
+    /// the scene services bound in the container, in binding order.
     /// </summary>
-    public class Orchestrator : IOrchestrator
+    public class Orchestrator : IOrchestrator, IInitializable
     {
+        [Inject] private DiContainer _container = default;
+
         private readonly List<IInitializeInScene> _waiting = new List<IInitializeInScene>();
         private readonly List<ISceneService> _services = new List<ISceneService>();
 
@@ -26,6 +31,17 @@ namespace TellaDor.SimulationManager
             {
                 _waiting.Add(subscriber);
             }
+        }
+
+        public void Initialize()
+        {
+            // Resolved here, not injected: the services themselves are injected with the orchestrator.
+            foreach (IGlobalService service in _container.ResolveAll<IGlobalService>())
+            {
+                service.GlobalInitialization();
+            }
+            IContextService context = _container.TryResolve<IContextService>();
+            InitializeScene(context?.CurrentExerciseConfiguration, _container.ResolveAll<ISceneService>().ToArray());
         }
 
         public void InitializeScene(IExerciseConfiguration exerciseConfiguration, params ISceneService[] services)

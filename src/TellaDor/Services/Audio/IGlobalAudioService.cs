@@ -5,9 +5,8 @@ namespace TellaDor.Services.Audio
     /// <summary>
     /// Plays sounds through the sound engine for the whole program.
     /// </summary>
-    public interface IGlobalAudioService : IService
+    public interface IGlobalAudioService : IGlobalService
     {
-        void GlobalInitialization();
         void Dispose();
         bool IsBankLoaded();
         PlayingAudioId PlayEvent(AudioID audio, GameObject obj);

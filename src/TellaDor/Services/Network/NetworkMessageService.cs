@@ -7,9 +7,9 @@ namespace TellaDor.Services.Network
     /// <summary>
     /// In-process message passing: every instance is one peer of the same server. A message of a
     /// type registered as broadcast-others reaches the client handlers of the other peers; any
-    /// other message reaches the client handlers of every peer.
+    /// other message reaches the client handlers of every peer. Disposing leaves the server.
     /// </summary>
-    public class NetworkMessageService : INetworkMessageService
+    public class NetworkMessageService : INetworkMessageService, IDisposable
     {
         private static readonly List<NetworkMessageService> peers = new List<NetworkMessageService>();
         private static readonly HashSet<NetMessageType> broadcastOthers = new HashSet<NetMessageType>();
@@ -23,7 +23,7 @@ namespace TellaDor.Services.Network
             peers.Add(this);
         }
 
-        public void Disconnect()
+        public void Dispose()
         {
             peers.Remove(this);
         }

@@ -1,0 +1,10 @@
+namespace TellaDor.SimulatorModes
+{
+    /// <summary>
+    /// The mode this station runs in.
+    /// </summary>
+    public class SimulatorModes : ISimulatorModes
+    {
+        public Mode Mode { get; set; }
+    }
+}
