@@ -70,10 +70,11 @@ namespace Tests.TrainingManager
             });
 
             var ctx = new GameObject("SceneContext");
+            var core = ctx.AddComponent<CoreServicesInstaller>();
             var simulation = ctx.AddComponent<SimulationInstaller>();
             var tm = ctx.AddComponent<TrainingManagerInstaller>();
             var context = ctx.AddComponent<SceneContext>();
-            context.Installers = new MonoInstaller[] { simulation, tm };
+            context.Installers = new MonoInstaller[] { core, simulation, tm };
             try
             {
                 Host.Step();

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace SMB_Adv.Motorbike
 {
-    public class SMBIgnitionBlockerController : MonoBehaviour
+    public class SMBIgnitionBlockerController : MonoBehaviour, IVehicleReliant
     {
         public enum BlockerIndex
         {

@@ -3,9 +3,8 @@ using TrainingManager;
 
 namespace TellaDor.Services
 {
-    public interface ITrainingManagerGlobalService : IService
+    public interface ITrainingManagerGlobalService : IGlobalService
     {
-        void GlobalInitialization();
         IExerciseTemplate LoadExercise(string path);
         List<TMGoal> GetObjectives();
         void Clear();

@@ -16,7 +16,7 @@ namespace TellaDor.Services.TrainingManager
         public override void InstallBindings()
         {
             Container.Bind(typeof(INetworkMessageService), typeof(IDisposable)).To<NetworkMessageService>().AsSingle();
-            Container.Bind<ITrainingManagerGlobalService>().To<TrainingManagerGlobalService>().AsSingle();
+            Container.Bind(typeof(ITrainingManagerGlobalService), typeof(IGlobalService)).To<TrainingManagerGlobalService>().AsSingle();
 
             if (editorScene == null)
             {
