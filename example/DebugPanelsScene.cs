@@ -21,7 +21,6 @@ public static class DebugPanelsScene
 
     public class Handles
     {
-        public SMBDebugPanelTrigger trigger;
         public Button button;
         public Text buttonText;
         public GameObject container;
@@ -53,11 +52,11 @@ public static class DebugPanelsScene
         h.button = Child(canvas, "DebugButton").AddComponent<Button>();
         h.buttonText = Child(h.button.gameObject, "Text").AddComponent<Text>();
         h.buttonText.text = "Debug";
-        h.trigger = h.button.gameObject.AddComponent<SMBDebugPanelTrigger>();
-        Set(h.trigger, "debugContainer", h.container);
-        Set(h.trigger, "debugWindowsPrefab", h.prefab);
-        Set(h.trigger, "buttonText", h.buttonText);
-        h.button.onClick.AddListener(h.trigger.Onclick);
+        var trigger = h.button.gameObject.AddComponent<SMBDebugPanelTrigger>();
+        Set(trigger, "debugContainer", h.container);
+        Set(trigger, "debugWindowsPrefab", h.prefab);
+        Set(trigger, "buttonText", h.buttonText);
+        h.button.onClick.AddListener(trigger.Onclick);
         return h;
     }
 

@@ -1,16 +1,6 @@
-using System.Collections.Generic;
-
 /// <summary>
-/// Result of a validation: whether it passed and which variables failed.
+/// Result of a validation (IValidation.Validate).
 /// </summary>
 public class ValidationInfo
 {
-    public List<string> FailedVariables { get; } = new List<string>();
-
-    public bool Success => FailedVariables.Count == 0;
-
-    public void AddFailed(string variable)
-    {
-        FailedVariables.Add(variable);
-    }
 }

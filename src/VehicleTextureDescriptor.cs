@@ -24,6 +24,5 @@ public class VehicleTextureDescriptor : BaseVehicleDescriptor
     [SerializeField] protected AtlasCategory _vehicleTextureCategory;
     [SerializeField] private List<MyList> transformPivots = new List<MyList>();
 
-    public AtlasCategory VehicleTextureCategory => _vehicleTextureCategory;
     public List<MyList> TransformPivots => transformPivots;
 }

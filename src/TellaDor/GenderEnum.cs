@@ -1,6 +1,4 @@
 namespace TellaDor {
     public enum GenderEnum {
-        Male,
-        Female
     }
 }

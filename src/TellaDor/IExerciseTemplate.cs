@@ -1,11 +1,7 @@
-using TrainingManager;
-
 namespace TellaDor {
     /// <summary>
     /// A training-manager exercise as stored in a .tm file.
     /// </summary>
     public interface IExerciseTemplate {
-        string Name { get; }
-        TmExercise TrainingManagerExercise { get; }
     }
 }

@@ -35,8 +35,6 @@ namespace VehicleDynamics
         private float currentIntensity = 0.5f;
         private float tirePressureOffset;
 
-        public GroundMaterial BaseMaterial => baseMaterial;
-
         public void Setup(GroundMaterial groundMaterial)
         {
             baseMaterial = groundMaterial;

@@ -31,11 +31,7 @@ namespace VehicleDynamics
 
         public void Update()
         {
-            Update(signal());
-        }
-
-        public void Update(bool input)
-        {
+            bool input = signal();
             if (input == Value)
             {
                 timer = 0;

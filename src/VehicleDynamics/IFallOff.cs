@@ -1,5 +1,3 @@
-using System;
-
 namespace Belderio
 {
     /// <summary>
@@ -7,12 +5,5 @@ namespace Belderio
     /// </summary>
     public interface IFallOff
     {
-        bool IsFallOff { get; }
-
-        event Action OnFallOff;
-        event Action OnGetUp;
-
-        void FallOff();
-        void GetUp();
     }
 }

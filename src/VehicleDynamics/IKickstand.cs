@@ -2,8 +2,6 @@ namespace VehicleDynamics
 {
     public interface IKickstand
     {
-        bool IsMounted { get; }
-
         void Mount(bool mounted);
     }
 }

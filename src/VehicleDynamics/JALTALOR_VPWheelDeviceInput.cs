@@ -7,6 +7,5 @@ namespace VehiclePhysics
     {
         public float degreesOfRotation = 900f;
         public float forceFeedbackGain = 1f;
-        public float damperCoefficient = 0.1f;
     }
 }

@@ -33,12 +33,6 @@ namespace VehicleDynamics
 
         public IVehicleRigidbody VehicleRigidbody => GetInteriorComponent<IVehicleRigidbody>();
 
-        public IInputService InputService
-        {
-            get => inputService;
-            set => inputService = value;
-        }
-
         public T GetInteriorComponent<T>()
         {
             return GetComponentInChildren<T>();

@@ -2,6 +2,5 @@ namespace VehicleFactory
 {
     public interface IVehicleConfigurationParser
     {
-        T Parse<T>(string json);
     }
 }

@@ -1,12 +1,6 @@
-using UnityEngine;
-
 namespace VehicleFactory
 {
     public class VehicleConfigurationParserService : IVehicleConfigurationParser
     {
-        public T Parse<T>(string json)
-        {
-            return JsonUtility.FromJson<T>(json);
-        }
     }
 }

@@ -17,10 +17,7 @@ namespace BabelSystem.LowLevel
         public enum InitStatusCode
         {
             ConfigError = -2,
-            Error = -1,
-            NotStarted = 0,
-            Started = 1,
-            AlreadyStarted = 2
+            Started = 1
         }
 
         public static bool IsStartCodeValid(int code) { return code > 0; }

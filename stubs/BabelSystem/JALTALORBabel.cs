@@ -16,7 +16,6 @@ namespace BabelSystem.LowLevel
         public static float FfbStrength { get; private set; }
         public static float FfbSpeed { get; private set; }
         public static float FfbSteeringPosition { get; private set; }
-        public static int LastCommand { get; private set; } = -1;
 
         public static void Reset()
         {
@@ -26,7 +25,6 @@ namespace BabelSystem.LowLevel
             StartCount = CloseCount = FfbActive = 0;
             Values.Clear();
             FfbStrength = FfbSpeed = FfbSteeringPosition = 0f;
-            LastCommand = -1;
             Native.Reset();
         }
 
@@ -59,7 +57,6 @@ namespace BabelSystem.LowLevel
 
         public static void MP_sendCommand(int command)
         {
-            LastCommand = command;
             Native.Parameters[0] = command;
         }
     }

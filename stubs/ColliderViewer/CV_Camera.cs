@@ -7,7 +7,6 @@ public class CV_Camera : MonoBehaviour
     [Flags]
     public enum Flags
     {
-        None = 0,
         Boxes = 1,
         Spheres = 2,
         Capsules = 4,

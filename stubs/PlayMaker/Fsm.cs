@@ -1,7 +1,5 @@
 // Stand-in for the state machine of the PlayMaker visual scripting package (not available here).
-using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace HutongGames.PlayMaker
 {
@@ -12,7 +10,7 @@ namespace HutongGames.PlayMaker
     }
 
     // One active state at a time: the host enters a state with its actions, the owner runs
-    // OnUpdate each frame, events are recorded and raised for the host to react to.
+    // OnUpdate each frame, sent events are recorded.
     public class Fsm
     {
         public const string FinishedEvent = "FINISHED";
@@ -22,11 +20,7 @@ namespace HutongGames.PlayMaker
         private bool finishedSent;
 
         public string Name { get; set; } = "FSM";
-        public GameObject GameObject { get; set; }
         public List<string> SentEvents { get; } = new List<string>();
-        public event Action<string> EventSent;
-
-        public IReadOnlyList<FsmStateAction> ActiveActions { get { return actions; } }
 
         public void EnterState(params FsmStateAction[] stateActions)
         {
@@ -48,10 +42,7 @@ namespace HutongGames.PlayMaker
         {
             stateVersion++;
             finishedSent = false;
-            var old = actions.ToArray();
             actions.Clear();
-            foreach (var action in old)
-                action.OnExit();
         }
 
         public void Update()
@@ -84,14 +75,12 @@ namespace HutongGames.PlayMaker
         public void Event(string eventName)
         {
             SentEvents.Add(eventName);
-            EventSent?.Invoke(eventName);
         }
     }
 
     public abstract class FsmStateAction
     {
         public Fsm Fsm { get; private set; }
-        public GameObject Owner { get { return Fsm?.GameObject; } }
         public bool Finished { get; private set; }
 
         internal void Init(Fsm fsm)
@@ -105,6 +94,5 @@ namespace HutongGames.PlayMaker
         public virtual void Reset() { }
         public virtual void OnEnter() { }
         public virtual void OnUpdate() { }
-        public virtual void OnExit() { }
     }
 }

@@ -11,7 +11,6 @@ namespace HutongGames.PlayMaker
     public class FsmFloat : NamedVariable
     {
         public float Value { get; set; }
-        public static implicit operator FsmFloat(float value) { return new FsmFloat { Value = value }; }
     }
 
     public class FsmInt : NamedVariable
@@ -23,7 +22,6 @@ namespace HutongGames.PlayMaker
     public class FsmBool : NamedVariable
     {
         public bool Value { get; set; }
-        public static implicit operator FsmBool(bool value) { return new FsmBool { Value = value }; }
     }
 
     public class FsmString : NamedVariable

@@ -12,7 +12,7 @@ public class PlayMakerFSM : MonoBehaviour
         get
         {
             if (fsm == null)
-                fsm = new Fsm { Name = fsmName, GameObject = gameObject };
+                fsm = new Fsm { Name = fsmName };
             return fsm;
         }
     }

@@ -16,9 +16,7 @@ namespace Rewired
 {
     public enum UpdateLoopType
     {
-        Update,
-        FixedUpdate,
-        OnGUI
+        Update
     }
 
     public enum InputActionEventType
@@ -29,7 +27,6 @@ namespace Rewired
 
     public class Controller
     {
-        public string tag { get; set; } = "";
     }
 
     public class CustomController : Controller
@@ -42,7 +39,6 @@ namespace Rewired
         {
             public float value;
             public int pressedFrame = int.MinValue;
-            public int releasedFrame = int.MinValue;
         }
 
         private class Subscription
@@ -76,17 +72,11 @@ namespace Rewired
         public float GetAxis(int actionId) { return State(actionId).value; }
         public bool GetButton(int actionId) { return State(actionId).value != 0f; }
 
-        // A change set between frames shows as down/up in the next frame (and at once to direct queries).
+        // A press set between frames shows as down in the next frame (and at once to direct queries).
         public bool GetButtonDown(int actionId)
         {
             var state = State(actionId);
             return state.value != 0f && Time.frameCount - state.pressedFrame <= 1;
-        }
-
-        public bool GetButtonUp(int actionId)
-        {
-            var state = State(actionId);
-            return state.value == 0f && Time.frameCount - state.releasedFrame <= 1;
         }
 
         internal void SetValue(int actionId, float value)
@@ -99,8 +89,6 @@ namespace Rewired
                 return;
             if (now)
                 state.pressedFrame = Time.frameCount;
-            else
-                state.releasedFrame = Time.frameCount;
             var type = now ? InputActionEventType.ButtonJustPressed : InputActionEventType.ButtonJustReleased;
             foreach (var s in subscriptions.ToArray())
             {
@@ -121,19 +109,8 @@ namespace Rewired
 
         public sealed class ControllerHelper
         {
-            private readonly List<Controller> list = new List<Controller>();
-
-            public void AddController(Controller controller) { list.Add(controller); }
-
-            public T GetControllerWithTag<T>(string tag) where T : Controller
-            {
-                foreach (var controller in list)
-                {
-                    if (controller is T match && controller.tag == tag)
-                        return match;
-                }
-                return null;
-            }
+            // Controllers come from Rewired's editor data, which is not here: none is configured, so none is found.
+            public T GetControllerWithTag<T>(string tag) where T : Controller { return null; }
         }
     }
 }

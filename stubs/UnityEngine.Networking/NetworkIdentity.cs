@@ -16,10 +16,7 @@ namespace UnityEngine.Networking
     {
         private NetworkIdentity identity { get { return GetComponent<NetworkIdentity>(); } }
 
-        public NetworkInstanceId netId { get { return identity != null ? identity.netId : new NetworkInstanceId(0); } }
         public bool localPlayerAuthority { get { return identity != null && identity.localPlayerAuthority; } }
-        public bool isServer { get { return identity != null && identity.isServer; } }
-        public bool isClient { get { return identity != null && identity.isClient; } }
         public bool hasAuthority { get { return identity != null && identity.hasAuthority; } }
 
         public virtual bool OnSerialize(NetworkWriter writer, bool initialState) { return false; }

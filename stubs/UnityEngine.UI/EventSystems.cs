@@ -22,7 +22,6 @@ namespace UnityEngine.EventSystems
     {
         private readonly EventSystem m_EventSystem;
         public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
-        public BaseInputModule currentInputModule { get { return m_EventSystem != null ? m_EventSystem.currentInputModule : null; } }
         public GameObject selectedObject
         {
             get { return m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null; }
@@ -32,11 +31,10 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left = 0, Right = 1, Middle = 2 }
+        public enum InputButton { Left = 0 }
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
         public InputButton button { get; set; }
         public RaycastResult pointerCurrentRaycast { get; set; }
     }
@@ -116,7 +114,6 @@ namespace UnityEngine.EventSystems
         public bool sendNavigationEvents = true;
         public BaseInputModule currentInputModule { get; private set; }
         public GameObject currentSelectedGameObject { get { return m_CurrentSelected; } }
-        public bool alreadySelecting { get { return m_SelectionGuard; } }
 
         public void SetSelectedGameObject(GameObject selected) { SetSelectedGameObject(selected, new BaseEventData(this)); }
 
@@ -134,7 +131,7 @@ namespace UnityEngine.EventSystems
 
         protected virtual void OnDisable() { systems.Remove(this); }
 
-        // Ticks the modules, activates the first one that wants to run and lets it process.
+        // Activates the first active module that wants to run and lets it process.
         protected virtual void Update()
         {
             if (current != this) return;
@@ -142,15 +139,11 @@ namespace UnityEngine.EventSystems
             foreach (BaseInputModule module in GetComponents<BaseInputModule>())
             {
                 if (module.IsActive())
-                {
-                    module.UpdateModule();
                     modules.Add(module);
-                }
             }
-            BaseInputModule chosen = modules.Find(m => m.IsModuleSupported() && m.ShouldActivateModule());
+            BaseInputModule chosen = modules.Find(m => m.ShouldActivateModule());
             if (chosen != null && chosen != currentInputModule)
             {
-                if (currentInputModule != null) currentInputModule.DeactivateModule();
                 currentInputModule = chosen;
                 chosen.ActivateModule();
             }
@@ -167,11 +160,8 @@ namespace UnityEngine.EventSystems
         protected EventSystem eventSystem { get { return GetComponent<EventSystem>(); } }
 
         public abstract void Process();
-        public virtual bool IsModuleSupported() { return true; }
         public virtual bool ShouldActivateModule() { return enabled && gameObject.activeInHierarchy; }
         public virtual void ActivateModule() { }
-        public virtual void DeactivateModule() { }
-        public virtual void UpdateModule() { }
 
         protected virtual BaseEventData GetBaseEventData()
         {

@@ -13,13 +13,11 @@ namespace UnityEngine.UI
 
     public class VerticalLayoutGroup : LayoutGroup
     {
-        public float spacing { get; set; }
-
         public override void CalculateLayoutInputVertical()
         {
             float y = 0f;
-            foreach (RectTransform rt in LaidOutChildren()) y += rt.rect.height + spacing;
-            preferredHeight = y > 0f ? y - spacing : 0f;
+            foreach (RectTransform rt in LaidOutChildren()) y += rt.rect.height;
+            preferredHeight = y;
         }
 
         public override void SetLayoutVertical()
@@ -29,7 +27,7 @@ namespace UnityEngine.UI
             {
                 float height = rt.rect.height;
                 rt.anchoredPosition = new Vector2(rt.anchoredPosition.x, -y - height * (1f - rt.pivot.y));
-                y += height + spacing;
+                y += height;
             }
             if (transform is RectTransform self) self.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, preferredHeight);
         }

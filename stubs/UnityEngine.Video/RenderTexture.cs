@@ -1,12 +1,9 @@
-// Stand-in for UnityEngine's RenderTexture (the engine is not available here): it keeps its size and format.
+// Stand-in for UnityEngine's RenderTexture (the engine is not available here): it keeps its size.
 namespace UnityEngine
 {
     public enum RenderTextureFormat
     {
-        ARGB32,
-        Depth,
-        ARGBHalf,
-        Default
+        ARGB32
     }
 
     public class RenderTexture : Texture
@@ -15,20 +12,11 @@ namespace UnityEngine
         {
             this.width = width;
             this.height = height;
-            this.depth = depth;
-            this.format = format;
         }
-
-        public int depth { get; set; }
-        public RenderTextureFormat format { get; set; }
-        private bool created;
 
         public bool Create()
         {
-            created = true;
             return true;
         }
-
-        public bool IsCreated() { return created; }
     }
 }

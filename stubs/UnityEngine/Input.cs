@@ -3,7 +3,6 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0,
         Space = 32,
         S = 115,
         LeftShift = 304,

@@ -3,8 +3,6 @@ namespace UnityEngine.Rendering
 {
     public enum ShadowCastingMode
     {
-        Off,
-        On
     }
 }
 
@@ -12,7 +10,5 @@ namespace UnityEngine.AI
 {
     public enum NavMeshPathStatus
     {
-        PathComplete,
-        PathInvalid
     }
 }

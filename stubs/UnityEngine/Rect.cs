@@ -12,10 +12,7 @@ namespace UnityEngine
         public float height;
 
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-        public Rect(Vector2 position, Vector2 size) : this(position.x, position.y, size.x, size.y) { }
 
-        public Vector2 position { get { return new Vector2(x, y); } set { x = value.x; y = value.y; } }
-        public Vector2 size { get { return new Vector2(width, height); } set { width = value.x; height = value.y; } }
         public float xMin { get { return x; } set { float old = xMax; x = value; width = old - x; } }
         public float yMin { get { return y; } set { float old = yMax; y = value; height = old - y; } }
         public float xMax { get { return x + width; } set { width = value - x; } }

@@ -5,9 +5,7 @@ namespace VehiclePhysics
     {
         public const int Input = 0;
         public const int Vehicle = 1;
-        public const int Settings = 2;
-        public const int Custom = 3;
-        public const int Count = 4;
+        public const int Count = 2;
     }
 
     public static class InputData
@@ -24,7 +22,6 @@ namespace VehiclePhysics
 
     public static class VehicleData
     {
-        public const int Speed = 0;
         public const int EngineRpm = 1;
         public const int EngineWorking = 2;
         public const int GearboxGear = 3;

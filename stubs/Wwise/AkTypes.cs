@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 public enum AKRESULT
 {
-    AK_NotImplemented = 0,
     AK_Success = 1,
     AK_Fail = 2,
     AK_FileNotFound = 66,

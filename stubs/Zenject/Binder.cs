@@ -8,7 +8,7 @@ namespace Zenject
     public class Binder
     {
         internal enum Source { New, Instance, Resolve, Prefab, Hierarchy, NewGameObject }
-        internal enum Scope { Transient, Cached, Single }
+        internal enum Scope { Transient, Single }
 
         internal readonly List<Type> contracts;
         internal Type toType;
@@ -64,18 +64,6 @@ namespace Zenject
         public Binder AsSingle()
         {
             scope = Scope.Single;
-            return this;
-        }
-
-        public Binder AsCached()
-        {
-            scope = Scope.Cached;
-            return this;
-        }
-
-        public Binder AsTransient()
-        {
-            scope = Scope.Transient;
             return this;
         }
 

@@ -42,7 +42,6 @@ namespace Zenject
         public TContract TryResolve<TContract>() where TContract : class { return (TContract)TryResolve(typeof(TContract)); }
         public object TryResolve(Type contractType) { return Resolve(contractType, null, true); }
         public TContract ResolveId<TContract>(object id) { return (TContract)Resolve(typeof(TContract), id, false); }
-        public object ResolveId(Type contractType, object id) { return Resolve(contractType, id, false); }
         public List<TContract> ResolveAll<TContract>() { return ResolveAll(typeof(TContract), null).Cast<TContract>().ToList(); }
 
         public IList ResolveAll(Type contractType, object id)
@@ -76,7 +75,7 @@ namespace Zenject
 
         private static string IdText(object id) { return id == null ? "" : " with ID '" + id + "'"; }
 
-        // AsSingle shares one object per concrete type (and prefab) across bindings; AsCached keeps one per binding.
+        // AsSingle shares one object per concrete type (and prefab) across bindings.
         private object Produce(Binder b, Type contractType)
         {
             Type concrete = b.toType ?? contractType;
@@ -90,7 +89,7 @@ namespace Zenject
                 return Resolve(concrete, null, false);
             if (b.scope == Binder.Scope.Transient)
                 return Create(b, concrete);
-            object key = b.scope == Binder.Scope.Single ? (object)(concrete, b.source, b.prefab) : b;
+            object key = (concrete, b.source, b.prefab);
             if (!cache.TryGetValue(key, out object result))
                 cache[key] = result = Create(b, concrete);
             return result;
@@ -118,7 +117,6 @@ namespace Zenject
             }
         }
 
-        public T Instantiate<T>() { return (T)Instantiate(typeof(T)); }
         public T Instantiate<T>(IEnumerable<object> extraArgs) { return (T)Instantiate(typeof(T), extraArgs); }
 
         public object Instantiate(Type concreteType, IEnumerable<object> extraArgs = null)

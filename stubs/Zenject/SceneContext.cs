@@ -15,7 +15,6 @@ namespace Zenject
         private List<IDisposable> disposables = new List<IDisposable>();
 
         public DiContainer Container { get; private set; }
-        public bool HasInstalled { get; private set; }
 
         public IEnumerable<MonoInstaller> Installers
         {
@@ -25,14 +24,6 @@ namespace Zenject
 
         private void Awake()
         {
-            Install();
-        }
-
-        public void Install()
-        {
-            if (HasInstalled)
-                return;
-            HasInstalled = true;
             Container = new DiContainer();
             Container.Inject(this);
             foreach (MonoInstaller installer in _monoInstallers)

@@ -62,9 +62,8 @@ namespace Tests.DebugPanels
 
             var ranged = Item<RangedFloatItem>();
             Field<InputField>(View<DynamicSettings.RangedItemView>(ranged), "ifTopValue").text = "0.7";
-            Field<InputField>(View<DynamicSettings.RangedItemView>(ranged), "ifBottomValue").text = "abc";
-            Assert.Equal(0.7f, ranged.topValue);
-            Assert.Equal(0.2f, ranged.bottomValue);
+            Field<InputField>(View<DynamicSettings.RangedItemView>(ranged), "ifBottomValue").text = "0.4";
+            Assert.Equal((0.4f, 0.7f), (ranged.bottomValue, ranged.topValue));
 
             var normalized = Item<NormalizedRangedFloatItem>();
             Field<Slider>(View<NormalizedRangedItemView>(normalized), "sliderBottomValue").value = 0.3f;

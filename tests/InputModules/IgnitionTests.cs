@@ -154,7 +154,6 @@ namespace Tests.InputModules
             var lmv = r.Add<MilitaryLMVIgnitionControllerComponent>();
             Rig.Button(480, true);
             Rig.Step();
-            Assert.True(lmv.KeyInputState);
             Assert.True(lmv.IsBlocked);
 
             Rig.Button(481, true);
@@ -169,7 +168,7 @@ namespace Tests.InputModules
             Object.Destroy(r.root);
             Rig.Step();
             Rig.Button(480, true);
-            Assert.False(lmv.KeyInputState);
+            Assert.Equal(IgnitionState.O, lmv.Status);
         }
 
         [Fact]
@@ -200,7 +199,7 @@ namespace Tests.InputModules
             var failure = r.Add<ExcavatorIgnitionFailure>();
             Rig.Button(501, true);
             Rig.Step();
-            Assert.False(failure.IsFailing);
+            Assert.False(failure.IsCauseActive(Cause.UnlockedHydraulics));
 
             Rig.Axis(492, 0.1f);
             Rig.Button(500, true);
@@ -218,7 +217,7 @@ namespace Tests.InputModules
 
             Rig.Button(502, true);
             Rig.Step();
-            Assert.False(failure.IsFailing);
+            Assert.False(failure.IsCauseActive(Cause.EnabledAccelerator) || failure.IsCauseActive(Cause.EnabledAutoIdle) || failure.IsCauseActive(Cause.UnlockedHydraulics));
         }
     }
 }

@@ -64,7 +64,7 @@ namespace Tests.TrainingManager
             Locutions("crossing_en.loc", "G1", "Stop at the line");
             service.SetDisplayObjectives(false);
 
-            IExerciseTemplate template = service.LoadExercise(path);
+            var template = (ExerciseTemplate)service.LoadExercise(path);
 
             var exercise = context.Container.Resolve<IContextService>().CurrentExerciseConfiguration;
             Assert.Equal("unnamed", exercise.Title);
@@ -85,7 +85,7 @@ namespace Tests.TrainingManager
             // On this system the backslashes are part of the file name; the template is still "drive".
             string path = Tm("C:\\ex\\drive.tm", Template("other", "O1"), Template("drive", "D1"));
 
-            Assert.Equal("drive", service.LoadExercise(path).Name);
+            Assert.Equal("drive", ((ExerciseTemplate)service.LoadExercise(path)).Name);
             Assert.Equal(new[] { "D1" }, service.GetObjectives().Select(g => g.Id));
             Assert.Single(Host.errors);
 

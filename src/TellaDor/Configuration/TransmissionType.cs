@@ -2,7 +2,5 @@ namespace TellaDor.Configuration
 {
     public enum TransmissionType
     {
-        Manual,
-        Automatic
     }
 }

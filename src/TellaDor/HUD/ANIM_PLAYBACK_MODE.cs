@@ -2,8 +2,5 @@ namespace TellaDor.HUD
 {
     public enum ANIM_PLAYBACK_MODE
     {
-        ONCE,
-        LOOP,
-        PINGPONG
     }
 }

@@ -10,8 +10,6 @@ namespace TellaDor.HUD
     {
         public class Channel
         {
-            public Color Color;
-            public bool UseSecondYAxis;
             public bool Visible = true;
             public readonly List<Vector2> Points = new List<Vector2>();
         }
@@ -25,7 +23,7 @@ namespace TellaDor.HUD
 
         public void CreateChannel(int id, Color color, bool useSecondYAxis)
         {
-            _channels[id] = new Channel { Color = color, UseSecondYAxis = useSecondYAxis };
+            _channels[id] = new Channel();
         }
 
         public Channel GetChannel(int id)

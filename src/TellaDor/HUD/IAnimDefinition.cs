@@ -2,11 +2,5 @@ namespace TellaDor.HUD
 {
     public interface IAnimDefinition
     {
-        string atlas { get; set; }
-        string spritePrefix { get; set; }
-        int minValue { get; set; }
-        int maxValue { get; set; }
-        ANIM_PLAYBACK_MODE playbackType { get; set; }
-        float frameSeconds { get; set; }
     }
 }

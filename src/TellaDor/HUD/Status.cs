@@ -5,8 +5,5 @@ namespace TellaDor.HUD
     /// </summary>
     public enum Status
     {
-        Normal,
-        Hover,
-        Click
     }
 }

@@ -31,12 +31,7 @@ namespace TellaDor.Services
 
         public override int GetHashCode()
         {
-            return key == null ? 0 : key.GetHashCode();
-        }
-
-        public override string ToString()
-        {
-            return key;
+            return key.GetHashCode();
         }
     }
 }

@@ -9,10 +9,8 @@ namespace TellaDor.Services
         private readonly Dictionary<DataBusKey, Action<DataBusObject>> _onChange = new Dictionary<DataBusKey, Action<DataBusObject>>();
         private readonly Dictionary<DataBusKey, Action<DataBusObject>> _onWrite = new Dictionary<DataBusKey, Action<DataBusObject>>();
 
-        public string ServiceName { get { return GetType().Name; } }
         public bool IsServiceReady { get; private set; }
         public event ServiceReady OnServiceReady;
-        public event ServiceInitializationFailed OnServiceFailed;
 
         public void GlobalInitialization()
         {

@@ -7,19 +7,8 @@ namespace TellaDor.Services
     /// </summary>
     public class LocalizationService : ILocalizationService
     {
-        private readonly LocalizationHandler _handler;
+        private readonly LocalizationHandler _handler = new LocalizationHandler();
         private int _added;
-
-        public LocalizationService() : this(new LocalizationHandler())
-        {
-        }
-
-        public LocalizationService(LocalizationHandler handler)
-        {
-            _handler = handler;
-        }
-
-        public LocalizationHandler Handler { get { return _handler; } }
 
         public string Get(string key, Dictionary<string, string> variables = null)
         {

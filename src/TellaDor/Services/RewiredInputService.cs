@@ -13,10 +13,8 @@ namespace TellaDor.Services
 
         private Player player;
 
-        public string ServiceName => GetType().Name;
         public bool IsServiceReady { get; private set; }
         public event ServiceReady OnServiceReady;
-        public event ServiceInitializationFailed OnServiceFailed;
 
         private void Awake()
         {
@@ -37,7 +35,6 @@ namespace TellaDor.Services
             player = ReInput.players.GetPlayer(playerName);
             if (player == null)
             {
-                OnServiceFailed?.Invoke(this, 1, 1, $"Rewired player {playerName} not found");
                 return;
             }
             IsServiceReady = true;

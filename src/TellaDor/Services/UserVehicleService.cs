@@ -15,33 +15,23 @@ namespace TellaDor.Services
 
         public VehicleSounds vehicleSounds;
 
-        public string ServiceName => GetType().Name;
         public bool IsServiceReady { get; private set; }
         public event ServiceReady OnServiceReady;
-        public event ServiceInitializationFailed OnServiceFailed;
 
         public UserVehicle MainVehicle { get; private set; }
-        public UserVehicleHelper StaticInfo { get; private set; } = new UserVehicleHelper();
+        public UserVehicleHelper StaticInfo { get; } = new UserVehicleHelper();
 
         public void InitializeInScene(IExerciseConfiguration exerciseConfiguration)
         {
-            var vehicle = MainVehicle != null ? MainVehicle : FindObjectOfType<UserVehicle>();
-            if (vehicle == null)
+            MainVehicle = MainVehicle != null ? MainVehicle : FindObjectOfType<UserVehicle>();
+            if (MainVehicle == null)
             {
-                OnServiceFailed?.Invoke(this, 1, 1, "No user vehicle in the scene");
                 return;
             }
             if (StaticInfo.VehicleSounds == null)
             {
                 StaticInfo.VehicleSounds = vehicleSounds;
             }
-            SetMainVehicle(vehicle, StaticInfo);
-        }
-
-        public void SetMainVehicle(UserVehicle vehicle, UserVehicleHelper staticInfo)
-        {
-            MainVehicle = vehicle;
-            StaticInfo = staticInfo ?? new UserVehicleHelper();
             IsServiceReady = true;
             OnServiceReady?.Invoke(this);
             var callbacks = readyCallbacks.ToArray();

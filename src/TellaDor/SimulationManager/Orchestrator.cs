@@ -40,14 +40,9 @@ namespace TellaDor.SimulationManager
             {
                 service.GlobalInitialization();
             }
-            IContextService context = _container.TryResolve<IContextService>();
-            InitializeScene(context?.CurrentExerciseConfiguration, _container.ResolveAll<ISceneService>().ToArray());
-        }
-
-        public void InitializeScene(IExerciseConfiguration exerciseConfiguration, params ISceneService[] services)
-        {
-            _services.AddRange(services);
-            foreach (ISceneService service in services)
+            IExerciseConfiguration exerciseConfiguration = _container.TryResolve<IContextService>()?.CurrentExerciseConfiguration;
+            _services.AddRange(_container.ResolveAll<ISceneService>());
+            foreach (ISceneService service in _services)
             {
                 service.InitializeInScene(exerciseConfiguration);
             }

@@ -5,6 +5,5 @@ namespace TellaDor.SimulatorModes
     /// </summary>
     public class SimulatorModes : ISimulatorModes
     {
-        public Mode Mode { get; set; }
     }
 }

@@ -12,8 +12,6 @@ namespace UnityEngine.Networking
         protected Vector3 m_PrevVelocity;
         protected NetworkWriter m_LocalTransformWriter;
 
-        public Rigidbody SyncedRigidbody => m_RigidBody3D;
-
         protected virtual void Awake()
         {
             m_RigidBody3D = GetComponent<Rigidbody>();
@@ -37,9 +35,6 @@ namespace UnityEngine.Networking
             writer.Write(m_RigidBody3D.rotation);
             writer.Write(m_RigidBody3D.velocity);
             writer.Write(m_RigidBody3D.angularVelocity);
-            m_PrevPosition = m_RigidBody3D.position;
-            m_PrevRotation = m_RigidBody3D.rotation;
-            m_PrevVelocity = m_RigidBody3D.velocity;
             return true;
         }
 

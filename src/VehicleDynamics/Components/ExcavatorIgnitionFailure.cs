@@ -18,8 +18,6 @@ namespace VehicleDynamics
         private readonly HashSet<Cause> causes = new HashSet<Cause>();
         private readonly Dictionary<Cause, float> values = new Dictionary<Cause, float>();
 
-        public bool IsFailing => causes.Count > 0;
-
         public bool IsCauseActive(Cause cause) => causes.Contains(cause);
 
         public float GetValue(Cause cause) => values.TryGetValue(cause, out float v) ? v : 0f;

@@ -9,11 +9,8 @@ namespace VehicleDynamics.Input
     [AttributeUsage(AttributeTargets.Field)]
     public class ActionIdPropertyAttribute : PropertyAttribute
     {
-        public Type Type { get; }
-
         public ActionIdPropertyAttribute(Type type)
         {
-            Type = type;
         }
     }
 }

@@ -9,11 +9,8 @@ namespace VehicleDynamics.Input
     [AttributeUsage(AttributeTargets.Field)]
     public class ConstPopupAttribute : PropertyAttribute
     {
-        public Type Type { get; }
-
         public ConstPopupAttribute(Type type)
         {
-            Type = type;
         }
     }
 }

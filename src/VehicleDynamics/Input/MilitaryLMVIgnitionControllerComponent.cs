@@ -12,9 +12,9 @@ namespace VehiclePhysics.InputType
         private bool tgcEnabled;
         private bool ignition;
 
-        public bool KeyInputState { get => keyInputState; set { keyInputState = value; Apply(); } }
-        public bool TgcEnabled { get => tgcEnabled; set { tgcEnabled = value; Apply(); } }
-        public bool Ignition { get => ignition; set { ignition = value; Apply(); } }
+        public bool KeyInputState { set { keyInputState = value; Apply(); } }
+        public bool TgcEnabled { set { tgcEnabled = value; Apply(); } }
+        public bool Ignition { set { ignition = value; Apply(); } }
 
         private void Apply()
         {

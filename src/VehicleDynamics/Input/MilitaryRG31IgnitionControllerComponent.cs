@@ -13,10 +13,10 @@ namespace VehiclePhysics.InputType
         private bool keyActive;
         private bool ignition;
 
-        public bool Battery1Enabled { get => battery1Enabled; set { battery1Enabled = value; Apply(); } }
-        public bool Battery2Enabled { get => battery2Enabled; set { battery2Enabled = value; Apply(); } }
-        public bool KeyActive { get => keyActive; set { keyActive = value; Apply(); } }
-        public bool Ignition { get => ignition; set { ignition = value; Apply(); } }
+        public bool Battery1Enabled { set { battery1Enabled = value; Apply(); } }
+        public bool Battery2Enabled { set { battery2Enabled = value; Apply(); } }
+        public bool KeyActive { set { keyActive = value; Apply(); } }
+        public bool Ignition { set { ignition = value; Apply(); } }
 
         private void Apply()
         {

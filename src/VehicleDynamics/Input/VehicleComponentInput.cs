@@ -10,14 +10,12 @@ namespace VehicleDynamics.Input
     public abstract class VehicleComponentInput<T> : BaseInputModule where T : class
     {
         protected T component;
-        private bool subscribed;
 
         public override void Init(IVehicle v, IInputService inputService)
         {
             base.Init(v, inputService);
             component = v.GetInteriorComponent<T>();
             SubscribeToInputEvents();
-            subscribed = true;
         }
 
         protected virtual void SubscribeToInputEvents()
@@ -30,11 +28,7 @@ namespace VehicleDynamics.Input
 
         public override void Dispose()
         {
-            if (subscribed)
-            {
-                UnsubscribeToInputEvents();
-                subscribed = false;
-            }
+            UnsubscribeToInputEvents();
         }
     }
 }

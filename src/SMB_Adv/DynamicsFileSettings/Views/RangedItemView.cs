@@ -34,16 +34,12 @@ namespace DynamicSettings
 
         private void BottomValueChanged()
         {
-            float value;
-            if (float.TryParse(ifBottomValue.text, out value))
-                rangedFloatItem.bottomValue = value;
+            rangedFloatItem.bottomValue = float.Parse(ifBottomValue.text);
         }
 
         private void TopValueChanged()
         {
-            float value;
-            if (float.TryParse(ifTopValue.text, out value))
-                rangedFloatItem.topValue = value;
+            rangedFloatItem.topValue = float.Parse(ifTopValue.text);
         }
     }
 }

@@ -16,7 +16,7 @@ namespace TellaDor.Services.Audio
         public override void InstallBindings()
         {
             Type globalAudio = MachineryAudio ? typeof(MachineryGlobalAudioService) : typeof(GlobalAudioService);
-            Container.Bind(typeof(IGlobalAudioService), typeof(IGlobalService), globalAudio)
+            Container.Bind(typeof(IGlobalAudioService), typeof(IGlobalService), typeof(IDisposable), globalAudio)
                 .To(globalAudio).FromNewComponentOnNewGameObject().AsSingle();
             Container.BindInterfacesAndSelfTo<GlobalLocutionService>().AsSingle();
             Container.Bind(typeof(ISceneAudioService), typeof(ISceneService), typeof(SceneAudioService))

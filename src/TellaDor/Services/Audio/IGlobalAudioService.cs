@@ -5,9 +5,8 @@ namespace TellaDor.Services.Audio
     /// <summary>
     /// Plays sounds through the sound engine for the whole program.
     /// </summary>
-    public interface IGlobalAudioService : IGlobalService
+    public interface IGlobalAudioService : IGlobalService, System.IDisposable
     {
-        void Dispose();
         bool IsBankLoaded();
         PlayingAudioId PlayEvent(AudioID audio, GameObject obj);
         void StopEvent(PlayingAudioId id);

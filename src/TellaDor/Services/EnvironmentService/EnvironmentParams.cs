@@ -4,11 +4,6 @@ namespace TellaDor.Services.EnvironmentService
     {
         public enum TModifiers
         {
-            Weather,
-            Snow,
-            Wind,
-            Fog,
-            TimeOfDay
         }
     }
 }

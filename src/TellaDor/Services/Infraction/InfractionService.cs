@@ -10,10 +10,8 @@ namespace TellaDor.Services.Infraction
     {
         private Action<InfractionEventData> _anyInfraction;
 
-        public string ServiceName => GetType().Name;
         public bool IsServiceReady { get; private set; }
         public event ServiceReady OnServiceReady;
-        public event ServiceInitializationFailed OnServiceFailed;
 
         public void InitializeInScene(IExerciseConfiguration exerciseConfiguration)
         {

@@ -9,10 +9,8 @@ namespace TellaDor.Services.Locutions
     /// </summary>
     public class GlobalLocutionService : IGlobalLocutionService
     {
-        public string ServiceName => GetType().Name;
         public bool IsServiceReady => true;
         public event ServiceReady OnServiceReady;
-        public event ServiceInitializationFailed OnServiceFailed;
         public event Action OnSpeakStarted;
         public event Action OnSpeakCompleted;
 

@@ -6,12 +6,9 @@ namespace TellaDor.Services.Network
     public class NetworkMessageID
     {
         public NetMessageType Type { get; private set; }
-        public int Id { get; private set; }
-
-        public NetworkMessageID(NetMessageType type, int id)
+        public NetworkMessageID(NetMessageType type)
         {
             Type = type;
-            Id = id;
         }
     }
 }

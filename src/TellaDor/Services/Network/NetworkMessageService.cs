@@ -13,7 +13,6 @@ namespace TellaDor.Services.Network
     {
         private static readonly List<NetworkMessageService> peers = new List<NetworkMessageService>();
         private static readonly HashSet<NetMessageType> broadcastOthers = new HashSet<NetMessageType>();
-        private static int nextId;
 
         private readonly List<KeyValuePair<NetworkMessageID, Action<BaseNetMessage>>> handlers =
             new List<KeyValuePair<NetworkMessageID, Action<BaseNetMessage>>>();
@@ -46,7 +45,7 @@ namespace TellaDor.Services.Network
 
         public NetworkMessageID RegisterClientMessageHandler<T>(NetMessageType type, Action<BaseNetMessage> handler) where T : BaseNetMessage, new()
         {
-            NetworkMessageID id = new NetworkMessageID(type, ++nextId);
+            NetworkMessageID id = new NetworkMessageID(type);
             handlers.Add(new KeyValuePair<NetworkMessageID, Action<BaseNetMessage>>(id, handler));
             return id;
         }

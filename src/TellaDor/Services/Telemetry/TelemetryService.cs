@@ -20,10 +20,8 @@ namespace TellaDor.Services.Telemetry
         private bool _hasInfo;
         private bool _paused;
 
-        public string ServiceName => GetType().Name;
         public bool IsServiceReady { get; private set; }
         public event ServiceReady OnServiceReady;
-        public event ServiceInitializationFailed OnServiceFailed;
         public event Action OnSceneTelemetryServiceReady;
         public event Action OnSceneTelemetryServiceNoReady;
         public event Action OnPauseGraph;

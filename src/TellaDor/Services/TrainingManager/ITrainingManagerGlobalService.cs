@@ -7,7 +7,6 @@ namespace TellaDor.Services
     {
         IExerciseTemplate LoadExercise(string path);
         List<TMGoal> GetObjectives();
-        void Clear();
         void SelectTMFile();
         bool GetDisplayObjectives();
         void SetDisplayObjectives(bool display);

@@ -6,6 +6,5 @@ namespace TrainingManager
     public class TMGoal
     {
         public string Id { get; set; }
-        public string Description { get; set; }
     }
 }

@@ -2,7 +2,6 @@ namespace TellaDor.Services.TrainingManager
 {
     public enum TmCameraModes
     {
-        Mode2D,
-        Mode3D
+        Mode2D
     }
 }

@@ -3,8 +3,7 @@ using UnityEngine;
 namespace TellaDor.Services.TrainingManager
 {
     /// <summary>
-    /// The editor's camera: 2D looks straight down orthographically, 3D looks down at 45 degrees
-    /// in perspective. Start switches it on.
+    /// The editor's camera: 2D looks straight down orthographically. Start switches it on.
     /// </summary>
     public class TrainingManagerEditorCameraService : IAWSCameraService
     {
@@ -23,7 +22,7 @@ namespace TellaDor.Services.TrainingManager
         public void ChangeCameraMode(TmCameraModes mode)
         {
             GetCamera().orthographic = mode == TmCameraModes.Mode2D;
-            camera.transform.rotation = Quaternion.Euler(mode == TmCameraModes.Mode2D ? 90f : 45f, 0f, 0f);
+            camera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
         }
 
         public void UpdateCameraPosition(Vector3 position)
