@@ -53,9 +53,9 @@ public static class DebugPanelsScene
         h.buttonText = Child(h.button.gameObject, "Text").AddComponent<Text>();
         h.buttonText.text = "Debug";
         var trigger = h.button.gameObject.AddComponent<SMBDebugPanelTrigger>();
-        Set(trigger, "debugContainer", h.container);
-        Set(trigger, "debugWindowsPrefab", h.prefab);
-        Set(trigger, "buttonText", h.buttonText);
+        MotorbikeScene.Set(trigger, "debugContainer", h.container);
+        MotorbikeScene.Set(trigger, "debugWindowsPrefab", h.prefab);
+        MotorbikeScene.Set(trigger, "buttonText", h.buttonText);
         h.button.onClick.AddListener(trigger.Onclick);
         return h;
     }
@@ -66,30 +66,30 @@ public static class DebugPanelsScene
         var panels = root.AddComponent<SMBDebugPanelsController>();
         var canvas = Child(root, "CanvasDebug");
         canvas.SetActive(false);
-        Set(panels, "canvasDebug", canvas);
+        MotorbikeScene.Set(panels, "canvasDebug", canvas);
 
         var topBar = Child(canvas, "TopBar").AddComponent<SMBTopbarController>();
         topBar.colorBarButtonOn = ButtonOn;
         topBar.colorBarButtonOff = ButtonOff;
         var dataPanel = Wire(Child(canvas, "DataPanel").AddComponent<SMBDynamicsDataPanelController>());
         var drivingPanel = Wire(Child(canvas, "DrivingPanel").AddComponent<SMBPermanentDrivingPanelController>());
-        Set(panels, "dynamicsDataPanelController", dataPanel);
-        Set(panels, "permanentDrivingPanelController", drivingPanel);
+        MotorbikeScene.Set(panels, "dynamicsDataPanelController", dataPanel);
+        MotorbikeScene.Set(panels, "permanentDrivingPanelController", drivingPanel);
 
         var dataButton = TopbarButton<SMBTopbarButton>(topBar, "DataButton", true);
-        Set(dataButton, "objectLinked", dataPanel.gameObject);
-        Set(TopbarButton<SMBTopbarButton>(topBar, "DrivingButton", true), "findObject", "DrivingPanel");
-        Set(panels, "TelemetryButton", TopbarButton<SMBTopbarTelemetryButton>(topBar, "TelemetryButton", false));
+        MotorbikeScene.Set(dataButton, "objectLinked", dataPanel.gameObject);
+        MotorbikeScene.Set(TopbarButton<SMBTopbarButton>(topBar, "DrivingButton", true), "findObject", "DrivingPanel");
+        MotorbikeScene.Set(panels, "TelemetryButton", TopbarButton<SMBTopbarTelemetryButton>(topBar, "TelemetryButton", false));
         var blockerButton = TopbarButton<SMBTopbarButtonWithNotification>(topBar, "BlockerButton", true);
-        Set(blockerButton, "notificationImage", Child(blockerButton.gameObject, "Notification").AddComponent<Image>());
-        Set(blockerButton, "colorBarButtonOn", new Color32(255, 0, 0, 255));
-        Set(blockerButton, "colorBarButtonOff", new Color32(255, 255, 255, 0));
+        MotorbikeScene.Set(blockerButton, "notificationImage", Child(blockerButton.gameObject, "Notification").AddComponent<Image>());
+        MotorbikeScene.Set(blockerButton, "colorBarButtonOn", new Color32(255, 0, 0, 255));
+        MotorbikeScene.Set(blockerButton, "colorBarButtonOff", new Color32(255, 255, 255, 0));
 
         var blockerPanel = Wire(Child(canvas, "IgnitionBlockerPanel").AddComponent<SMBIgnitionBlockerPanelController>());
-        Set(blockerPanel, "topbarBlockerButton", blockerButton);
-        Set(panels, "ignitionBlockerPanelController", blockerPanel);
+        MotorbikeScene.Set(blockerPanel, "topbarBlockerButton", blockerButton);
+        MotorbikeScene.Set(panels, "ignitionBlockerPanelController", blockerPanel);
 
-        Set(panels, "fileSettingsController", SettingsController(canvas, settingsRoot));
+        MotorbikeScene.Set(panels, "fileSettingsController", SettingsController(canvas, settingsRoot));
         return root;
     }
 
@@ -100,12 +100,12 @@ public static class DebugPanelsScene
         var window = Child(go, "DynamicSettingsWindow");
         window.SetActive(false);
         var windowView = Wire(window.AddComponent<WindowViewController>());
-        Set(windowView, "dynamicSettingsController", settings);
-        Set(settings, "dynamicSettingsWindow", window);
-        Set(settings, "fileNamesRoot", settingsRoot);
-        Set(settings, "fileNamesExtension", "json");
-        Set(settings, "_currentLoadedFileName", Child(go, "CurrentFile").AddComponent<Text>());
-        Set(settings, "_rtAnimationCurve", Child(canvas, "CurveEditor").AddComponent<RTAnimationCurve>());
+        MotorbikeScene.Set(windowView, "dynamicSettingsController", settings);
+        MotorbikeScene.Set(settings, "dynamicSettingsWindow", window);
+        MotorbikeScene.Set(settings, "fileNamesRoot", settingsRoot);
+        MotorbikeScene.Set(settings, "fileNamesExtension", "json");
+        MotorbikeScene.Set(settings, "_currentLoadedFileName", Child(go, "CurrentFile").AddComponent<Text>());
+        MotorbikeScene.Set(settings, "_rtAnimationCurve", Child(canvas, "CurveEditor").AddComponent<RTAnimationCurve>());
         settings.groupsContainer = Child(window, "Groups").transform;
         settings.settingItems = new List<BaseItem>();
 
@@ -114,7 +114,7 @@ public static class DebugPanelsScene
         settings.prefabGroup = group.gameObject;
 
         var items = Child(go, "Items");
-        Set(settings, "itemsContainer", items);
+        MotorbikeScene.Set(settings, "itemsContainer", items);
         Item<DSDZBodyRoll, NormalizedClampedItemView>(items, "DZ body roll", BaseItem.Category.BODYROLL, i => i.initilValue = 0.05f);
         Item<ClampedFloatItem, ClampedItemView>(items, "Max roll", BaseItem.Category.VIRUTAL_MOTORBIKE, i => { i.minValue = 0f; i.maxValue = 90f; i.value = 45f; });
         Item<NormalizedRangedFloatItem, NormalizedRangedItemView>(items, "Autosteer range", BaseItem.Category.AUTO_HB_STEERING, i => { i.bottomValue = 0.1f; i.topValue = 0.9f; });
@@ -145,7 +145,7 @@ public static class DebugPanelsScene
         go.AddComponent<Image>();
         Child(go, "Text").AddComponent<Text>().text = name;
         var button = go.AddComponent<T>();
-        Set(button, "isOn", isOn);
+        MotorbikeScene.Set(button, "isOn", isOn);
         return button;
     }
 
@@ -167,9 +167,9 @@ public static class DebugPanelsScene
                 if (f.GetValue(component) is SMBSliderItem slider)
                 {
                     Wire(slider);
-                    Set(slider, "inDZColor", InDZ);
-                    Set(slider, "outOfDZColor", OutOfDZ);
-                    GetField<Slider>(slider, "slider").minValue = -1f;
+                    MotorbikeScene.Set(slider, "inDZColor", InDZ);
+                    MotorbikeScene.Set(slider, "outOfDZColor", OutOfDZ);
+                    MotorbikeScene.GetField<Slider>(slider, "slider").minValue = -1f;
                 }
             }
         return component;
@@ -180,27 +180,6 @@ public static class DebugPanelsScene
         var go = new GameObject(name);
         go.transform.SetParent(parent.transform, false);
         return go;
-    }
-
-    public static T GetField<T>(object target, string field)
-    {
-        return (T)Field(target, field).GetValue(target);
-    }
-
-    public static void Set(object target, string field, object value)
-    {
-        Field(target, field).SetValue(target, value);
-    }
-
-    static FieldInfo Field(object target, string field)
-    {
-        for (Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null)
-                return f;
-        }
-        throw new MissingFieldException(target.GetType().Name, field);
     }
 
     /// <summary>
@@ -219,17 +198,17 @@ public static class DebugPanelsScene
             s.AppendLine("  " + t.text);
         var data = panels.GetComponentInChildren<SMBDynamicsDataPanelController>(true);
         s.AppendLine("dynamics data panel:" + (data.gameObject.activeInHierarchy ? "" : " (hidden)"));
-        s.AppendLine("  body found " + GetField<Toggle>(data, "toogleBodyFound").isOn + "  ready " + GetField<Toggle>(data, "toogleReady").isOn);
+        s.AppendLine("  body found " + MotorbikeScene.GetField<Toggle>(data, "toogleBodyFound").isOn + "  ready " + MotorbikeScene.GetField<Toggle>(data, "toogleReady").isOn);
         foreach (SMBSliderItem item in data.GetComponentsInChildren<SMBSliderItem>(true))
-            s.AppendLine(string.Format(CultureInfo.InvariantCulture, "  {0,-20} {1,10} {2}", item.name, GetField<Text>(item, "textValue").text,
-                GetField<Image>(item, "sliderImage").color == InDZ ? "in dead zone" : "out of dead zone"));
+            s.AppendLine(string.Format(CultureInfo.InvariantCulture, "  {0,-20} {1,10} {2}", item.name, MotorbikeScene.GetField<Text>(item, "textValue").text,
+                MotorbikeScene.GetField<Image>(item, "sliderImage").color == InDZ ? "in dead zone" : "out of dead zone"));
         s.Append("top bar:");
         foreach (SMBTopbarButton b in panels.GetComponentsInChildren<SMBTopbarButton>())
             s.Append("  " + b.name + (b.GetComponent<Image>().color == (Color)ButtonOn ? " on" : " off"));
         s.AppendLine();
-        var blocker = GetField<Image>(panels.GetComponentInChildren<SMBTopbarButtonWithNotification>(), "notificationImage");
+        var blocker = MotorbikeScene.GetField<Image>(panels.GetComponentInChildren<SMBTopbarButtonWithNotification>(), "notificationImage");
         s.AppendLine("ignition blocked notification: " + (blocker.color.a > 0f ? "shown" : "off"));
-        s.AppendLine("dynamics settings (" + GetField<Text>(panels.GetComponentInChildren<SMBDynamicsFileSettingsController>(), "_currentLoadedFileName").text + "):");
+        s.AppendLine("dynamics settings (" + MotorbikeScene.GetField<Text>(panels.GetComponentInChildren<SMBDynamicsFileSettingsController>(), "_currentLoadedFileName").text + "):");
         foreach (BaseItem item in panels.GetComponentInChildren<SMBDynamicsFileSettingsController>().settingItems)
             s.AppendLine("  " + JsonUtility.ToJson(item));
         return s.ToString().TrimEnd();

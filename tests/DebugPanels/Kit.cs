@@ -45,7 +45,7 @@ namespace Tests.DebugPanels
 
         protected T View<T>(BaseItem item) => Field<T>(item, "itemView");
 
-        protected static T Field<T>(object target, string field) => DebugPanelsScene.GetField<T>(target, field);
+        protected static T Field<T>(object target, string field) => MotorbikeScene.GetField<T>(target, field);
 
         /// <summary>
         /// The file panel stand-in reads the path the user types on the console.

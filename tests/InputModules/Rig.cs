@@ -50,16 +50,8 @@ namespace Tests.InputModules
         // Sets a serialized field as the scene file would.
         public static T Set<T>(T target, string field, object value)
         {
-            for (var t = target.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null)
-                {
-                    f.SetValue(target, value);
-                    return target;
-                }
-            }
-            throw new System.MissingFieldException(field);
+            MotorbikeScene.Set(target, field, value);
+            return target;
         }
 
         public static object Get(object target, string field)
