@@ -80,8 +80,8 @@ public class BabelInputModule : BaseInputModule
     private float m_PrevActionTime;
     private Vector2 m_LastMoveVector;
 
-    private float m_RepeatDelay = 0.5f;
-    private float m_InputActionsPerSecond = 10;
+    private float m_RepeatDelay;
+    private float m_InputActionsPerSecond;
 
 
     private bool SendMoveEventToSelectedObject()
@@ -146,13 +146,13 @@ public class BabelInputModule : BaseInputModule
     {
         // If both buttons of a pair are down, the later check wins: x becomes 1 and y becomes 1.
         Vector2 move = Vector2.zero;
-        if (_inputService.GetButton(15))
+        if (_inputService.GetButtonDown(15))
             move.x = -1f;
-        if (_inputService.GetButton(16))
+        if (_inputService.GetButtonDown(16))
             move.x = 1f;
-        if (_inputService.GetButton(2))
+        if (_inputService.GetButtonDown(2))
             move.y = -1f;
-        if (_inputService.GetButton(1))
+        if (_inputService.GetButtonDown(1))
             move.y = 1f;
 
         return move;

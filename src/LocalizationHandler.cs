@@ -76,7 +76,7 @@ public class LocalizationHandler
     /// </summary>
     public void RemoveAllLanguageTexts()
     {
-        RemoveLanguageTexts(this.dictionaryNames);
+        RemoveLanguageTexts(new List<string>(this.dictionaryNames));
     }
 
     /// <summary>

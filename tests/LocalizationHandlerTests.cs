@@ -31,4 +31,22 @@ public class LocalizationHandlerTests
         Assert.Equal("Hi Ana, you are 30", handler.Get("hi", new Dictionary<string, string> { { "name", "Ana" }, { "age", "30" } }));
         Assert.Equal("7!", handler.Get("tail", new Dictionary<string, string> { { "n", "7" } }));
     }
+
+    [Fact]
+    public void RemoveAllLanguageTextsForgetsEveryKeyAndDictionaryName()
+    {
+        var handler = new LocalizationHandler();
+        handler.AddLanguageTexts("ui", new Dictionary<string, string> { { "ok", "Accept" } });
+        handler.AddLanguageTexts("menu", new Dictionary<string, string> { { "ok", "Fine" }, { "back", "Return" } });
+
+        handler.RemoveAllLanguageTexts();
+        Assert.Equal(string.Empty, handler.Get("ok"));
+        Assert.Equal(string.Empty, handler.Get("back"));
+        Assert.Empty(handler.GetDictionaryOfKeys());
+
+        // No name is left behind: the order of adding alone decides precedence again.
+        handler.AddLanguageTexts("menu", new Dictionary<string, string> { { "ok", "Fine" } });
+        handler.AddLanguageTexts("ui", new Dictionary<string, string> { { "ok", "Accept" } });
+        Assert.Equal("Accept", handler.Get("ok"));
+    }
 }

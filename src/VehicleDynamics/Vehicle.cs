@@ -14,7 +14,7 @@ namespace VehicleDynamics
     public class Vehicle : MonoBehaviour, IVehicle
     {
         [SerializeField] private VehicleBase vehicleBase;
-        public List<BaseInputModule> inputModules = new List<BaseInputModule>();
+        [SerializeReference] public List<BaseInputModule> inputModules = new List<BaseInputModule>();
 
         [InjectOptional] private IInputService inputService;
         private bool started;

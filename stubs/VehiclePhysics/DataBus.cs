@@ -5,7 +5,8 @@ namespace VehiclePhysics
     {
         public const int Input = 0;
         public const int Vehicle = 1;
-        public const int Count = 2;
+        public const int Settings = 2;
+        public const int Count = 3;
     }
 
     public static class InputData

@@ -20,7 +20,7 @@ namespace Tests.InputModules
             public void OnCancel(BaseEventData eventData) => count++;
         }
 
-        const int Left = 15, Right = 16, Submit = 45, Cancel = 17;
+        const int Left = 15, Right = 16, Down = 2, Up = 1, Submit = 45, Cancel = 17;
 
         // A row of buttons navigated by the event system's BabelInputModule; the core installer
         // binds the services through the scene context, Rewired not yet ready.
@@ -73,27 +73,24 @@ namespace Tests.InputModules
         }
 
         [Fact]
-        public void BabelRepeatsAHeldDirectionAfterTheDelayThenAtTheRate()
+        public void BabelMovesOncePerPressOfEachDirection()
         {
-            var buttons = Menu(6);
+            // A 3x3 grid: a held button that moved more than once would skip a square.
+            var buttons = Menu(9);
+            for (int i = 0; i < 9; i++)
+                buttons[i].transform.position = new Vector3(100 * (i % 3), 100 * (i / 3), 0);
             RewiredHost.SetReady(true);
             Rig.Step();
-            Rig.Button(Right, true);
-            Rig.Step();
-            Assert.Equal(1, Selected(buttons));
-            Rig.Step(24);
-            Assert.Equal(1, Selected(buttons));
-            Rig.Step(4);
-            Assert.Equal(2, Selected(buttons));
-            Rig.Step(5);
-            Assert.Equal(3, Selected(buttons));
-
-            Rig.Button(Right, false);
-            Rig.Step(40);
-            Assert.Equal(3, Selected(buttons));
-            Rig.Button(Left, true);
-            Rig.Step();
-            Assert.Equal(2, Selected(buttons));
+            int[] expected = { 1, 2, 5, 8, 7, 6, 3, 0 };
+            int[] directions = { Right, Right, Up, Up, Left, Left, Down, Down };
+            for (int i = 0; i < directions.Length; i++)
+            {
+                Rig.Button(directions[i], true);
+                Rig.Step(40);
+                Assert.Equal(expected[i], Selected(buttons));
+                Rig.Button(directions[i], false);
+                Rig.Step();
+            }
         }
 
         [Fact]

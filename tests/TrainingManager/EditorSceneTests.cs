@@ -2,7 +2,9 @@ using System.Reflection;
 using RouteCreator;
 using Rewired;
 using RTG;
+using TellaDor;
 using TellaDor.Services;
+using TellaDor.Services.Json;
 using TellaDor.Services.TrainingManager;
 using TellaDor.SimulationManager;
 using TMCommand;
@@ -29,7 +31,7 @@ namespace Tests.TrainingManager
         private AddItemController add;
         private RectTransform panel;
         private GameObject develop, cursor, netAsset;
-        private Button editButton;
+        private Button editButton, panelButton;
         private GameObject ground;
 
         private static void Set(object target, string field, object value)
@@ -73,9 +75,10 @@ namespace Tests.TrainingManager
             add = new GameObject("add").AddComponent<AddItemController>();
             panel = new GameObject("panel").AddComponent<RectTransform>();
             panel.sizeDelta = new Vector2(300, 200);
-            panel.SetParent(add.transform);
+            panelButton = new GameObject("crate").AddComponent<Button>();
+            panelButton.transform.SetParent(panel);
             Set(add, "panelTransform", panel);
-            add.gameObject.SetActive(false);
+            add.EnablePanelRecursively(false);
 
             var go = new GameObject("editor");
             editor = go.AddComponent<TrainingManagerEditorSceneService>();
@@ -191,11 +194,40 @@ namespace Tests.TrainingManager
         {
             Scene();
             Host.mousePosition = new Vector3(1800, 100, 0);
-            Click(Vector3.zero);
+            Click(new Vector3(3, 0, 4));
             Assert.Equal(new Vector3(1500, 300, 0), panel.position);
+            Assert.True(panel.gameObject.activeSelf && panelButton.gameObject.activeSelf);
             Host.mousePosition = new Vector3(500, 500, 0);
-            Click(Vector3.zero);
+            Click(new Vector3(6, 0, 8));
             Assert.Equal(new Vector3(500, 500, 0), panel.position);
+            Assert.Equal(new Vector3(6, 0, 8), add.transform.position);
+
+            editor.CreateItem(null, TMItemType.Trigger, add.transform.position, Quaternion.identity);
+            Assert.False(panel.gameObject.activeSelf || panelButton.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void ReinitializedEditor_RestoresTheItemsOfTheLoadedExercise()
+        {
+            Scene();
+            var template = new ExerciseTemplate();
+            template.TrainingManagerExercise.Items.Add(new TMItem { Type = TMItemType.Asset, Prefab = "crate", Position = new[] { 1f, 0f, 2f }, Rotation = new[] { 0f, 90f, 0f }, Scale = new[] { 2f, 2f, 2f } });
+            template.TrainingManagerExercise.Items.Add(new TMItem { Type = TMItemType.Trigger, Position = new[] { 5f, 1f, 5f } });
+            string path = System.IO.Path.Combine(Host.dataPath, "items_" + System.Guid.NewGuid().ToString("N") + ".tm");
+            new ExerciseTemplateDB { Templates = { template } }.SaveExerciseTemplateFile(path);
+            context.Container.Resolve<ITrainingManagerGlobalService>().LoadExercise(path);
+
+            var orchestrator = context.Container.Resolve<Orchestrator>();
+            orchestrator.FinalizeScene();
+            orchestrator.Initialize();
+
+            Assert.Equal(2, items.items.Count);
+            Assert.Equal("crate(Clone)", items.items[0].name);
+            Assert.Equal(new Vector3(1, 0, 2), items.items[0].transform.position);
+            Assert.True(Quaternion.Euler(0, 90, 0) == items.items[0].transform.rotation);
+            Assert.Equal(new Vector3(2, 2, 2), items.items[0].transform.localScale);
+            Assert.Equal(new Vector3(5, 1, 5), items.items[1].transform.position);
+            Assert.Equal(Vector3.one, items.items[1].transform.localScale);
         }
 
         [Fact]

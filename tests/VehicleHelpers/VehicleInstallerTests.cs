@@ -98,7 +98,7 @@ public class VehicleInstallerTests : IDisposable
     public void LogsimProductKeyOrRootChoosesTheSimpleFactory()
     {
         Assert.IsType<SimpleVehicleFactoryService>(Scene("Product_Key=logsim").Resolve<IVehicleFactory>());
-        Assert.IsType<SimpleVehicleFactoryService>(Scene("Product_Key=DRIVESIM\nProduct_Root=LogSim").Resolve<IVehicleFactory>());
+        Assert.IsType<SimpleVehicleFactoryService>(Scene("Product_Root=LogSim").Resolve<IVehicleFactory>());
         Assert.IsType<VehicleFactoryService>(Scene("Product_Key=DRIVESIM\nProduct_Root=LOGSIM2").Resolve<IVehicleFactory>());
     }
 

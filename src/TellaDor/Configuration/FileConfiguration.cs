@@ -101,8 +101,7 @@ namespace TellaDor.Configuration
 
         public string GetValue(string key)
         {
-            _values.TryGetValue(key, out string value);
-            return value;
+            return _values.TryGetValue(key, out string value) ? value : string.Empty;
         }
 
         public void LoadConfigurationParams(Dictionary<string, Param> configParams)

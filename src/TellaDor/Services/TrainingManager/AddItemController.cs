@@ -4,7 +4,8 @@ using Zenject;
 namespace TellaDor.Services.TrainingManager
 {
     /// <summary>
-    /// The add-item panel opened at the pointer on a ground click.
+    /// The add-item panel opened at the pointer on a ground click. The controller stands at the
+    /// ground point; its screen panel, placed at the pointer, is shown and hidden with it.
     /// </summary>
     public class AddItemController : PanelController
     {
@@ -18,6 +19,26 @@ namespace TellaDor.Services.TrainingManager
             if (canvas != null)
             {
                 canvas.worldCamera = camera;
+            }
+        }
+
+        public override void EnablePanel(bool enable)
+        {
+            base.EnablePanel(enable);
+            EnableScreenPanel(enable);
+        }
+
+        public override void EnablePanelRecursively(bool enable)
+        {
+            base.EnablePanelRecursively(enable);
+            EnableScreenPanel(enable);
+        }
+
+        private void EnableScreenPanel(bool enable)
+        {
+            if (panelTransform != null)
+            {
+                SetActiveRecursively(panelTransform, enable);
             }
         }
 

@@ -1,10 +1,9 @@
 namespace TellaDor.Services
 {
     /// <summary>
-    /// The editor's global service: holds the exercise template being edited.
+    /// The editor's global service.
     /// </summary>
     public interface ITrainingManagerEditorGlobalService : IService
     {
-        ExerciseTemplate Template { get; set; }
     }
 }

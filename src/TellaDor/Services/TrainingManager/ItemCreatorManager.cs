@@ -18,7 +18,7 @@ namespace TellaDor.Services.TrainingManager
             public GameObject prefab;
         }
 
-        [InjectOptional] private ITrainingManagerEditorGlobalService editorGlobalService;
+        [InjectOptional] private IContextService context;
 
         public List<TypePrefab> prefabs = new List<TypePrefab>();
         public List<GameObject> items = new List<GameObject>();
@@ -40,12 +40,13 @@ namespace TellaDor.Services.TrainingManager
 
         public void Restore()
         {
-            if (editorGlobalService == null || editorGlobalService.Template == null)
+            TmExercise exercise = context?.CurrentExerciseConfiguration?.TrainingManagerExercise;
+            if (exercise == null)
             {
                 return;
             }
 
-            foreach (TMItem stored in editorGlobalService.Template.TrainingManagerExercise.Items)
+            foreach (TMItem stored in exercise.Items)
             {
                 TypePrefab named = prefabs.Find(x => x.prefab != null && x.prefab.name == stored.Prefab);
                 GameObject prefab = named != null ? named.prefab : GetPrefab(stored.Type);

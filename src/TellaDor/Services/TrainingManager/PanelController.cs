@@ -8,7 +8,7 @@ namespace TellaDor.Services.TrainingManager
     /// </summary>
     public class PanelController : MonoBehaviour
     {
-        public void EnablePanel(bool enable)
+        public virtual void EnablePanel(bool enable)
         {
             gameObject.SetActive(enable);
             foreach (Transform child in transform)
@@ -17,12 +17,12 @@ namespace TellaDor.Services.TrainingManager
             }
         }
 
-        public void EnablePanelRecursively(bool enable)
+        public virtual void EnablePanelRecursively(bool enable)
         {
             SetActiveRecursively(transform, enable);
         }
 
-        private static void SetActiveRecursively(Transform target, bool enable)
+        protected static void SetActiveRecursively(Transform target, bool enable)
         {
             target.gameObject.SetActive(enable);
             foreach (Transform child in target)

@@ -4,7 +4,5 @@ namespace TellaDor.Services.TrainingManager
     {
         public bool IsServiceReady { get; private set; } = true;
         public event ServiceReady OnServiceReady;
-
-        public ExerciseTemplate Template { get; set; } = new ExerciseTemplate();
     }
 }
