@@ -19,7 +19,7 @@ public class MouseDragPanel : MonoBehaviour, IDragHandler, IBeginDragHandler, IE
 
         Vector2 delta = newMousePosition - lastMousePosition;
         RectTransform thisRectTransform = gameObject.GetComponent<RectTransform>();
-        // Only x and y move; z is kept (adding the current z would double it on every drag).
+        // Only x and y move; z is kept.
         Vector3 newPosition = thisRectTransform.position + new Vector3(delta.x, delta.y, 0f);
 
         thisRectTransform.position = newPosition;

@@ -4,9 +4,6 @@ namespace VehicleDynamics
     {
         public enum ShovelType
         {
-            Excavator,
-            BackhoeLoader,
-            MiniExcavator
         }
     }
 }

@@ -24,6 +24,7 @@ namespace Tests.Hud
             d.InfoHelpGroup = new GameObject("help");
             d.UserText = new GameObject("user").AddComponent<TextMeshProUGUI>();
             d.IncorrectCIPFormat = new GameObject("wrong").AddComponent<TextMeshProUGUI>();
+            d.IncorrectCIPFormat.gameObject.SetActive(false);
             d.FsmAcceptEvent = "ACCEPT";
             return d;
         }

@@ -79,15 +79,17 @@ namespace Tests.Hud
         [Fact]
         public void ActiveCounterCountsOffToOnChangesAndClosesTheRunAtTheEnd()
         {
-            var bus = new DataBusService();
+            var context = Kit.Scene();
+            Host.Step();
+            var bus = context.Container.Resolve<IDataBusService>();
             var key = new DataBusKey("Blinker");
             var counter = new StatistActiveCounter("Blinks", key);
             counter.SubscribeBus(bus);
             foreach (float v in new[] { 0f, 2f, 3f, 0f, 1f }) bus.Write(key, v);
             counter.OnFinalValue();
             Assert.Equal(2, counter.GetResponse());
-            bus.Write(key, 0f);
-            bus.Write(key, 1f);
+            // The final value closed the open run, so the next value above 0 starts a new one.
+            bus.Write(key, 2f);
             Assert.Equal(3, counter.GetResponse());
 
             counter.OnDisable();

@@ -1,8 +1,5 @@
-using SMB_Adv;
-using SMB_Adv.Dynamics;
 using Rewired;
 using UnityEngine;
-using UnityEngine.UI;
 using VehicleDynamics;
 using VehicleDynamics.Input;
 using VehiclePhysics;
@@ -26,18 +23,17 @@ namespace Tests.InputModules
         }
 
         [Fact]
-        public void MotorcycleHandlebarSteersTheHandlebarController()
+        public void MotorcycleHandlebarSteersTheVehicleThroughTheHandlebarController()
         {
-            var r = Rig.Build<VPTwoWheelController>(Rig.Set(new MotorcycleHandlebarInput(), "inputActionId", 300));
-            r.Add<HandlebarDescriptor>().handlebar = new GameObject("Handlebar").transform;
-            var output = new GameObject("SMB").AddComponent<SMBOutput>();
-            Rig.Set(output.gameObject.AddComponent<SMBBabelController>(), "textStatus", output.gameObject.AddComponent<Text>());
-            // Its own frame work needs the whole motorbike; here only what it is handed counts.
-            var handlebar = Rig.Set(r.Add<HandlebarController>(), "outputService", output);
-            handlebar.enabled = false;
+            // The motorbike outside the test scene: its Vehicle runs the input module and hands
+            // itself to the handlebar controller, whose frame work writes the steer channel.
+            RewiredHost.Reset();
+            BabelSystem.LowLevel.JALTALORBabel.Reset();
+            var h = MotorbikeScene.Build("core scene", false, 5114);
+            h.root.GetComponent<Vehicle>().inputModules.Add(Rig.Set(new MotorcycleHandlebarInput(), "inputActionId", 300));
             Rig.Axis(300, -0.6f);
-            Rig.Step();
-            Assert.Equal(-0.6f, Rig.Get(handlebar, "steerValue"));
+            Rig.Step(2);
+            Assert.Equal(-6000, h.vehicle.data.Get(Channel.Input, InputData.Steer));
         }
 
         [Fact]
