@@ -69,6 +69,13 @@ namespace Tests.DebugPanels
             Field<Slider>(View<NormalizedRangedItemView>(normalized), "sliderBottomValue").value = 0.3f;
             Assert.Equal(0.3f, normalized.bottomValue);
 
+            // A cleared field or a lone sign while typing leaves every item as it was.
+            string[] before = Settings.settingItems.ConvertAll(i => JsonUtility.ToJson(i)).ToArray();
+            foreach (InputField input in Settings.groupsContainer.GetComponentsInChildren<InputField>(true))
+                foreach (string text in new[] { "", "-" })
+                    input.text = text;
+            Assert.Equal(before, Settings.settingItems.ConvertAll(i => JsonUtility.ToJson(i)).ToArray());
+
             var curve = Item<CurveFloatItem>();
             View<CurveItemView>(curve).ShowCurve();
             GameObject window = Field<GameObject>(Settings, "dynamicSettingsWindow");

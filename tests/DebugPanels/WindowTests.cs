@@ -19,6 +19,8 @@ namespace Tests.DebugPanels
             bike.root.AddComponent<MotorcycleFileSettingsManager>();
             new GameObject("Debugger").AddComponent<MotorcycleFileSettingsWindow>();
             Host.Step();
+            // Before any save or load the log field is drawn with an empty text, not null.
+            Assert.DoesNotContain(null, Host.drawnGUI);
 
             Host.ClickButton("▶#1");
             Host.ClickButton("▶#3");

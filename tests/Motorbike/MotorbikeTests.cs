@@ -364,10 +364,11 @@ namespace Tests.Motorbike
             Assert.Single(Forces(h));
             Assert.Single(h.root.GetComponentsInChildren<Transform>(), t => t.name == "CamberForcePoint(Clone)");
 
-            // The injected body tracking, started by the orchestrator, drives the lean.
+            // The injected body tracking, started by the orchestrator, drives the lean, scaled by
+            // the roll curve at 36 of 120 km/h (1 - 0.4 * 0.3).
             Track(h, 6f);
             Host.Step(3);
-            Assert.Equal(0.15f / 0.95f, h.lean.GetBodyRollResult(), 4);
+            Assert.Equal(0.88f * 0.15f / 0.95f, h.lean.GetBodyRollResult(), 4);
 
             // The fall-off generator got the vehicle physics.
             Speed(h, 0f);

@@ -187,8 +187,8 @@ namespace SMB_Adv.Dynamics
             //First we get the curve with the multiplier of the speed
             float biasPerSpeed = curveBodyRollPerSpeed.Evaluate(sensorController.SpeedNormalized); //We get default value before scale the speed in kilometers per hour
 
-            //Calcualte the final roll value for the body calculated with the averaged roll input and the bias
-            bodyRollValue = rollValueAverage.Mean * bodyRolBias;
+            //Calcualte the final roll value for the body calculated with the averaged roll input, the bias and the sensitivity per speed
+            bodyRollValue = rollValueAverage.Mean * bodyRolBias * biasPerSpeed;
         }
 
         private void UpdateHBTorque()

@@ -91,6 +91,7 @@ namespace FENVENIA.PerformanceDebugger.Windows
 
             saveName = filenameExtension.GenerateNextFileName();
             loadName = filenameExtension.Filename;
+            log = "";
 
             CreateCurveEditor();
         }

@@ -26,9 +26,9 @@ namespace FENVENIA.PerformanceDebugger.Windows
 
 			GUILayout.EndHorizontal();
 
-			// The flag toggles are hidden while debugging is off, and they rely on the camera list
-			// filled when debugging starts.
-			if (!debug)
+			// The flag toggles are hidden while debugging is off or no camera was found, and they
+			// rely on the camera list filled when debugging starts.
+			if (!debug || cameras.Count == 0)
 			{
 				return;
 			}
@@ -49,11 +49,13 @@ namespace FENVENIA.PerformanceDebugger.Windows
 		private void DebugColliders()
 		{
 			// Each press flips the state and reapplies the full default flag set to every camera,
-			// so flag choices reset on every start or stop.
+			// so flag choices reset on every start or stop. Without the environment object the press
+			// does nothing.
+			GameObject environment = GameObject.Find("Layer_LayerEnvironment");
+			if (environment == null) return;
 			debug = !debug;
 			cameras.Clear();
-			// Throws if no object with that name is in the scene.
-			foreach (var cam in GameObject.Find("Layer_LayerEnvironment").GetComponentsInChildren<Camera>())
+			foreach (var cam in environment.GetComponentsInChildren<Camera>())
 			{
 				CV_Camera cvCam = GameObjectUtils.GetOrAddComponent<CV_Camera>(cam.gameObject);
 				cvCam.enabled = debug;
@@ -68,9 +70,8 @@ namespace FENVENIA.PerformanceDebugger.Windows
 		private void DisplayFlag(CV_Camera.Flags flag)
 		{
 			GUILayout.BeginHorizontal();
-			// The first camera's flags drive the checkbox for all cameras. With no cameras found,
-			// indexing index 0 throws. The result is applied every frame, so all cameras are kept
-			// in step.
+			// The first camera's flags drive the checkbox for all cameras. The result is applied
+			// every frame, so all cameras are kept in step.
 			if (GUILayout.Toggle(cameras[0].IsSet(flag), flag.ToString()))
 			{
 				SetToAll(flag);

@@ -48,23 +48,22 @@ namespace SMB_Adv.DynamicsFileSettings.Views
 
         protected virtual void MinValueChanged()
         {
-            // float.Parse throws on empty or partial input, which happens while the user is still
-            // typing.
-            float minValue = float.Parse(ifMinValue.text);
+            // Empty or partial input, as while the user is still typing, leaves the values untouched.
+            if (!float.TryParse(ifMinValue.text, out float minValue)) return;
             clampedFloatItem.minValue = minValue;
             sliderCurrentValue.minValue = minValue;
         }
 
         protected virtual void MaxValueChanged()
         {
-            float max = float.Parse(ifMaxValue.text);
+            if (!float.TryParse(ifMaxValue.text, out float max)) return;
             clampedFloatItem.maxValue = max;
             sliderCurrentValue.maxValue = max;
         }
 
         protected virtual void CurrentValueChanged()
         {
-            clampedFloatItem.value = float.Parse(ifCurrentValue.text);
+            if (float.TryParse(ifCurrentValue.text, out float value)) clampedFloatItem.value = value;
         }
 
         /// <summary>

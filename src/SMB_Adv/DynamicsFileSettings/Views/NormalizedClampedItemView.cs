@@ -36,9 +36,9 @@ namespace SMB_Adv.DynamicsFileSettings.Views
         public void Reset() => normalizedClampedFloatItem.Reset();
 
         /// <summary>
-        /// Parses on every keystroke; non-numeric input throws.
+        /// Parses on every keystroke; non-numeric input leaves the value untouched.
         /// </summary>
-        private void CurrentValueChanged() => normalizedClampedFloatItem.value = float.Parse(ifCurrentValue.text);
+        private void CurrentValueChanged() { if (float.TryParse(ifCurrentValue.text, out float value)) normalizedClampedFloatItem.value = value; }
         private void SliderCurrentValueChanged() => ifCurrentValue.text = sliderCurrentValue.value.ToString();
     }
 }

@@ -46,12 +46,12 @@ namespace SMB_Adv.DynamicsFileSettings.Views
         /// </summary>
         private void BottomValueChanged()
         {
-            float bottomValue = float.Parse(ifBottomValue.text);
+            if (!float.TryParse(ifBottomValue.text, out float bottomValue)) return;
             rangedFloatItem.bottomValue = bottomValue;
         }
         private void TopValueChanged()
         {
-            float topValue = float.Parse(ifTopValue.text);
+            if (!float.TryParse(ifTopValue.text, out float topValue)) return;
             rangedFloatItem.topValue = topValue;
         }
         protected virtual void SliderBottomValueChanged()

@@ -34,12 +34,12 @@ namespace DynamicSettings
 
         private void BottomValueChanged()
         {
-            rangedFloatItem.bottomValue = float.Parse(ifBottomValue.text);
+            if (float.TryParse(ifBottomValue.text, out float bottomValue)) rangedFloatItem.bottomValue = bottomValue;
         }
 
         private void TopValueChanged()
         {
-            rangedFloatItem.topValue = float.Parse(ifTopValue.text);
+            if (float.TryParse(ifTopValue.text, out float topValue)) rangedFloatItem.topValue = topValue;
         }
     }
 }
