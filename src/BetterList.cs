@@ -128,8 +128,8 @@ public class BetterList<T>
     public bool Contains (T item)
     {
         if (buffer == null) return false;
-        // Calls Equals on each stored element. Remove uses EqualityComparer<T>.Default instead.
-        for (int i = 0; i < size; ++i) if (buffer[i].Equals(item)) return true;
+        // Compares with EqualityComparer<T>.Default, as Remove does, so a null entry is matched safely.
+        for (int i = 0; i < size; ++i) if (EqualityComparer<T>.Default.Equals(buffer[i], item)) return true;
         return false;
     }
 
@@ -140,7 +140,7 @@ public class BetterList<T>
     public int IndexOf (T item)
     {
         if (buffer == null) return -1;
-        for (int i = 0; i < size; ++i) if (buffer[i].Equals(item)) return i;
+        for (int i = 0; i < size; ++i) if (EqualityComparer<T>.Default.Equals(buffer[i], item)) return i;
         return -1;
     }
 

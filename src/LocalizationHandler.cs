@@ -332,10 +332,12 @@ public class LocalizationHandler
     /// <param name="referencedValue">The resultant text considering all of the references or the same value in case none is defined</param>
     static void ResolveReferences(Dictionary<string, string> dictionary, string key, string value, out string referencedKey, out string referencedValue)
     {
-        // Only a value that is entirely "{otherkey}" is followed, and it is followed repeatedly.
-        // With a = "{b}", b = "{c}" and c = "Go", a resolves to key "c" and text "Go".
+        // Only a value that is entirely "{otherkey}" is followed, and it is followed repeatedly
+        // until a key repeats. With a = "{b}", b = "{c}" and c = "Go", a resolves to key "c" and
+        // text "Go".
         referencedKey = key;
         referencedValue = value;
+        HashSet<string> visitedKeys = new HashSet<string> { key };
         // key references are specified between curly braces
         while (!string.IsNullOrEmpty(referencedValue) && referencedValue.Length > 2 && referencedValue.Substring(0, 1) == "{" && referencedValue.Substring(referencedValue.Length - 1, 1) == "}")
         {
@@ -344,10 +346,10 @@ public class LocalizationHandler
             string indirectedKey = referencedValue.Substring(1, referencedValue.Length - 2).ToLower();
 
             // if the text just specifies the indirection to a key that does not exist, ore reference whatever we have so far and get out
-            if (!dictionary.ContainsKey(indirectedKey))
+            if (!dictionary.ContainsKey(indirectedKey) || !visitedKeys.Add(indirectedKey))
             {
-                // A missing target keeps what was resolved so far. a = "{zz}" with no zz stays
-                // "{zz}" under key a.
+                // A missing or repeated target keeps what was resolved so far. a = "{zz}" with no
+                // zz stays "{zz}" under key a, and a = "{a}" stays "{a}".
                 break;
             }
 

@@ -47,7 +47,10 @@ public abstract class Statist
 
     public virtual void OnDisable()
     {
-        busService.UnsubscribeOnChangeValue(_key, OnChangedValue);
+        if (ObjectUtil.IsNotNull(busService))
+        {
+            busService.UnsubscribeOnChangeValue(_key, OnChangedValue);
+        }
     }
 
     public string Header { get { return _header; } }

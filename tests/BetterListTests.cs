@@ -28,6 +28,18 @@ public class BetterListTests
     }
 
     [Fact]
+    public void ContainsAndIndexOfPassOverANullEntry()
+    {
+        var list = new BetterList<string>();
+        list.Add(null);
+        list.Add("a");
+        Assert.True(list.Contains("a"));
+        Assert.Equal(1, list.IndexOf("a"));
+        Assert.Equal(0, list.IndexOf(null));
+        Assert.False(list.Contains("b"));
+    }
+
+    [Fact]
     public void SortUsesComparerAndToArrayTrims()
     {
         var list = new BetterList<int>();

@@ -49,4 +49,16 @@ public class LocalizationHandlerTests
         handler.AddLanguageTexts("ui", new Dictionary<string, string> { { "ok", "Accept" } });
         Assert.Equal("Accept", handler.Get("ok"));
     }
+
+    [Fact]
+    public void ReferenceCyclesStopWhereAKeyRepeats()
+    {
+        var handler = new LocalizationHandler();
+        handler.AddLanguageTexts("t", new Dictionary<string, string> { { "self", "{Self}" }, { "a", "{b}" }, { "b", "{a}" }, { "c", "{a}" } });
+
+        Assert.Equal("{Self}", handler.Get("self"));
+        Assert.Equal(("{a}", "b"), (handler.Get("a"), handler.GetReferencedKey("a")));
+        Assert.Equal(("{b}", "a"), (handler.Get("b"), handler.GetReferencedKey("b")));
+        Assert.Equal(("{a}", "b"), (handler.Get("c"), handler.GetReferencedKey("c")));
+    }
 }

@@ -72,8 +72,8 @@ namespace VehicleDynamics
 
             currentWeather = weather;
             currentWeatherIntensity = intesity;
-            // Icy weather with chains fitted switches at once to the Chains preset, and marks that
-            // chains have been offered.
+            // Icy weather with chains fitted switches at once to the Chains preset (on the ground
+            // only when there is no snow), and marks that chains have been offered.
             if (currentWeather == WeatherGroundMaterialData.Weather.Icy)
             {
                 if (chains)
@@ -106,7 +106,8 @@ namespace VehicleDynamics
 
         /// <summary>
         /// lastWeather is not overwritten while already in Chains, so turning chains off restores
-        /// the weather that came before them.
+        /// the weather that came before them. As in UpdateWeather, the ground changes only when
+        /// there is no snow; otherwise the weather is just stored for the return to Snow0.
         /// </summary>
         public void UpdateWeatherWithChains(bool state)
         {
@@ -123,7 +124,10 @@ namespace VehicleDynamics
                 {
                     // Chains use a fixed intensity of 0.5, which takes the midpoint of the
                     // preset's grip range.
-                    UpdateGoundMaterial(WeatherGroundMaterialData.Weather.Chains, 0.5f, true);
+                    if (currentSnowLevel == EnvironmentService.ThicknessSnowMode.Snow0)
+                    {
+                        UpdateGoundMaterial(WeatherGroundMaterialData.Weather.Chains, 0.5f, true);
+                    }
                     currentWeather = WeatherGroundMaterialData.Weather.Chains;
                     currentWeatherIntensity = 0.5f;
                 }
@@ -132,7 +136,10 @@ namespace VehicleDynamics
             {
                 // Turning chains off restores lastWeather even when the current weather is not
                 // icy, and resets intensity to 0.5.
-                UpdateGoundMaterial(lastWeather, 0.5f, false);
+                if (currentSnowLevel == EnvironmentService.ThicknessSnowMode.Snow0)
+                {
+                    UpdateGoundMaterial(lastWeather, 0.5f, false);
+                }
                 currentWeather = lastWeather;
                 currentWeatherIntensity = 0.5f;
             }

@@ -79,6 +79,7 @@ namespace VehicleDynamics
 
         public void FallOff()
         {
+            sign = Mathf.Sign(TransformEuler(vehicle.cachedRigidbody.transform.eulerAngles.z));
             doFallOff = true;
         }
 
@@ -176,8 +177,10 @@ namespace VehicleDynamics
 
             if (doGetUp)
             {
-                // An explicit get-up request waits zero seconds, on top of the coroutine already
-                // started by the fall.
+                // An explicit get-up request waits zero seconds and replaces the coroutine started
+                // by the fall, so that one cannot stand up a later fall.
+                doGetUp = false;
+                StopAllCoroutines();
                 StartCoroutine(DoGetUp(0));
             }
         }
@@ -193,6 +196,7 @@ namespace VehicleDynamics
 
             if (doGetUp)
             {
+                doGetUp = false;
                 StartCoroutine(DoGetUp(timeGetUp));
             }
         }

@@ -172,6 +172,7 @@ namespace VehicleDynamics
             // vehicle share one file.
             _filename = _vehicleBase.name;
             _filename = _filename.Replace("Variant(Clone)", "");
+            _filename = _filename.Replace("(Clone)", "");
             _filename = _filename.Replace("Sound", "");
             _filename = _filename.Replace(" ", "");
         }

@@ -113,6 +113,21 @@ public class GroundMaterialTests
     }
 
     [Fact]
+    public void ChainsOnIcyKeepTheSnowPresetUntilSnow0()
+    {
+        Build(false);
+        manager.UpdateSnowLevel(Snow.Snow30);
+        manager.UpdateWeatherWithChains(true);
+        manager.UpdateWeather(Weather.Icy, 0f);
+        Assert.Equal(0.6f, asphalt.grip, 4);
+        manager.UpdateWeatherWithChains(false);
+        Assert.Equal(0.6f, asphalt.grip, 4);
+        manager.UpdateWeatherWithChains(true);
+        manager.UpdateSnowLevel(Snow.Snow0);
+        Assert.Equal(0.8f, asphalt.grip, 4);
+    }
+
+    [Fact]
     public void CopiesRemapOrShareReferencesAndOwnTheirWeathers()
     {
         Host.NewScene("copy");

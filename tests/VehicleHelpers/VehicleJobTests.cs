@@ -66,15 +66,17 @@ public class VehicleJobTests
         Assert.Equal(-1, spy.read);
     }
 
-    [Fact]
-    public void FactoryLoadsWheelSettingsFileNamedAfterTheCleanedVehicle()
+    [Theory]
+    [InlineData("Truck Sound Variant")]
+    [InlineData("Truck")]
+    public void FactoryLoadsWheelSettingsFileNamedAfterTheCleanedVehicle(string prefabName)
     {
         Host.NewScene("simucube");
         string oldData = Host.dataPath;
         Host.dataPath = Path.Combine(Path.GetTempPath(), "vh-simucube-" + System.Guid.NewGuid().ToString("N"));
         try
         {
-            var prefab = NewVehicle("Truck Sound Variant");
+            var prefab = NewVehicle(prefabName);
             var wheelGo = new GameObject("Wheel");
             wheelGo.transform.SetParent(prefab.transform);
             wheelGo.AddComponent<JALTALOR_VPWheelDeviceInput>();
