@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's RenderTexture (the engine is not available here): it keeps its size.
+// Stand-in for UnityEngine's RenderTexture (the engine is not available here): it keeps its size and whether it is created.
 namespace UnityEngine
 {
     public enum RenderTextureFormat
@@ -14,9 +14,16 @@ namespace UnityEngine
             this.height = height;
         }
 
+        private bool created;
+
         public bool Create()
         {
+            created = true;
             return true;
         }
+
+        public void Release() { created = false; }
+
+        public bool IsCreated() { return created; }
     }
 }

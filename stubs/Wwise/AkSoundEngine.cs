@@ -113,7 +113,7 @@ public static class AkSoundEngine
         return AKRESULT.AK_Success;
     }
 
-    public static AKRESULT UnloadBank(string in_pszString)
+    public static AKRESULT UnloadBank(string in_pszString, System.IntPtr in_pInMemoryBankPtr = default)
     {
         return LoadedBanks.Remove(in_pszString) ? AKRESULT.AK_Success : AKRESULT.AK_Fail;
     }

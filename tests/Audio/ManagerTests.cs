@@ -96,6 +96,53 @@ namespace Tests.Audio
         }
 
         [Fact]
+        public void BeltAlarm_BeltFastenedOrKeyOffDuringTheDelay_NeverStarts()
+        {
+            var scene = Start<AlarmAudioManager>();
+            var infractions = scene.Get<InfractionService>();
+
+            infractions.CommitInfraction(InfractionId.SecurityBelt);
+            scene.Write(DataBusKey.Belt, true);
+            AudioScene.Seconds(3.1f);
+            scene.Write(DataBusKey.Belt, false);
+            infractions.CommitInfraction(InfractionId.SecurityBelt);
+            scene.Write(DataBusKey.IgnitionKey, 0);
+            scene.Write(DataBusKey.IgnitionKey, -1);
+            AudioScene.Seconds(3.1f);
+            Assert.Equal(0, AudioScene.Posted("Belt_On"));
+        }
+
+        [Fact]
+        public void AfterTheExerciseEnds_ManagersPlayNothing()
+        {
+            var scene = AudioScene.Build(managers: new[] { AudioScene.Prefab<AlarmAudioManager>(), AudioScene.Prefab<AirBrakeAudioManager>() });
+            Host.Step();
+            scene.Get<TellaDor.SimulationManager.Orchestrator>().EndExercise();
+
+            scene.Manager<AirBrakeAudioManager>().PlayBrake();
+            scene.Get<InfractionService>().CommitInfraction(InfractionId.SecurityBelt);
+            AudioScene.Seconds(3.1f);
+            Assert.Empty(AkSoundEngine.Posted);
+        }
+
+        [Fact]
+        public void BackhoeLoader_BeforeTheVehicleIsReady_WaitsForIt()
+        {
+            var scene = AudioScene.Build();
+            Host.Step();
+            var vehicles = scene.Get<IVehicleService>();
+            vehicles.FinalizeInScene();
+            scene.Container.InstantiatePrefabForComponent<BackhoeLoaderAudioManager>(AudioScene.Prefab<BackhoeLoaderAudioManager>());
+            Host.Step();
+            vehicles.InitializeInScene(null);
+            scene.Vehicle.GetComponent<IgnitionControllerComponent>().SetKeyStatus(IgnitionState.I);
+            scene.Vehicle.GetComponent<StabilizersComponent>().stabilizersInput = 1f;
+            Host.Step(2);
+            Assert.Empty(Host.errors);
+            Assert.Equal(1, AudioScene.Posted("Stabilizer_On"));
+        }
+
+        [Fact]
         public void BackhoeLoader_StabilizersAndSideshiftShareOnAndOff_IgnitionOffEndsThem()
         {
             var scene = Start<BackhoeLoaderAudioManager>();

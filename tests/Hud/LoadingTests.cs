@@ -46,6 +46,9 @@ namespace Tests.Hud
             Assert.False(video.gameObject.activeSelf);
             player.ShowComponent();
             Assert.True(video.gameObject.activeSelf);
+            player.ShowComponent(null);
+            Assert.False(texture.IsCreated());
+            Assert.True(video.videoPlayer.targetTexture.IsCreated());
         }
 
         [Theory]

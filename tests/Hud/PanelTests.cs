@@ -160,6 +160,7 @@ namespace Tests.Hud
             d.gameObject.AddComponent<HCOM_AcceleratorHandler>();
             var panel = Kit.Make<HCOM_PedalIndicationPanel>(context, d);
             panel.ShowComponent(null);
+            panel.ShowComponent(null);
             Assert.False(panel.gameObject.activeSelf);
 
             context.Container.Resolve<IDriverTargetService>().SetTarget(DriverTargetService.TargetKey.Clutch, new RangeTargetValue(0.2f, 0.4f));

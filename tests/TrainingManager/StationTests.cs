@@ -52,6 +52,7 @@ namespace Tests.TrainingManager
             cone.SetActive(false);
             var nested = Stripes(Stripes(cone.transform).transform);
             var barrier = Networked("barrier");
+            barrier.transform.position = new Vector3(1, 2, 3);
             var sign = Networked("sign", shared);
             sign.tag = "TM_Indication";
             var other = Networked("other", shared);
@@ -93,6 +94,11 @@ namespace Tests.TrainingManager
                 Assert.Equal(Color.red, sign.GetComponent<MeshRenderer>().material.color);
                 Assert.Equal(Color.white, other.GetComponent<MeshRenderer>().material.color);
                 Assert.Single(Host.errors.Where(e => e.Contains("Could not find local object")));
+
+                server.ClientSendMessageToServer(NetMessageType.TM_ASSET_STATUS_RESPONSE, status);
+                status.AssetDataList = new() { Status(barrier, true, Vector3.one) };
+                server.ClientSendMessageToServer(NetMessageType.TM_ASSET_STATUS_RESPONSE, status);
+                Assert.Equal(new Vector3(1, 2, 3), barrier.transform.position);
             }
             finally
             {

@@ -305,6 +305,7 @@ namespace TellaDor.HUD
 
         protected virtual void Close()
         {
+            _telemetryService.OnServiceReady -= OnServiceReady;
             coroutineService.StopAllCoroutines(this);
             // The null check covers a Close that runs before InitializeComponent has made the
             // handler.

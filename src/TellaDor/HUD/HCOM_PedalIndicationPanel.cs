@@ -28,12 +28,11 @@ namespace TellaDor.HUD
 
         public override void ShowComponent(object screenData)
         {
-            // The handlers are added here, so a second ShowComponent call throws on a duplicate
-            // key.
-            _handlers.Add(DriverTargetService.TargetKey.Accelerator,
-                (HCOM_PedalHandler)GetComponent<HCOM_AcceleratorHandler>());
-            _handlers.Add(DriverTargetService.TargetKey.Clutch, (HCOM_PedalHandler)GetComponent<HCOM_ClutchHandler>());
-            _handlers.Add(DriverTargetService.TargetKey.Brake, (HCOM_PedalHandler)GetComponent<HCOM_BrakeHandler>());
+            // The handlers are set here, so a later ShowComponent call replaces them.
+            _handlers[DriverTargetService.TargetKey.Accelerator] =
+                (HCOM_PedalHandler)GetComponent<HCOM_AcceleratorHandler>();
+            _handlers[DriverTargetService.TargetKey.Clutch] = (HCOM_PedalHandler)GetComponent<HCOM_ClutchHandler>();
+            _handlers[DriverTargetService.TargetKey.Brake] = (HCOM_PedalHandler)GetComponent<HCOM_BrakeHandler>();
             // The panel starts hidden; only a PedalIndicationMessageData makes it visible.
             gameObject.SetActive(false);
         }

@@ -43,7 +43,10 @@ namespace TellaDor.HUD
             // 0.
             int width = movieScreenIndex * RESOLUTION_WIDTH;
             int height = (int) RESOLUTION_HEIGHT;
-            // A new texture is made every time the component is shown.
+            // A new texture is made every time the component is shown, and the previous one is
+            // released.
+            if (videoPlayerConfigDesc.videoPlayer.targetTexture != null)
+                videoPlayerConfigDesc.videoPlayer.targetTexture.Release();
             RenderTexture videoRenderTexture = new RenderTexture(width, height, 16, RenderTextureFormat.ARGB32);
 
             videoRenderTexture.Create();

@@ -91,7 +91,7 @@ namespace TellaDor.Services.Audio {
 		void UnloadBank(string bank)
 		{
 			if (bankLoaded)
-				AkBankManager.UnloadBank(bank);
+				AkSoundEngine.UnloadBank(bank, System.IntPtr.Zero);
 		}
 
 		public string CurrentAudioBank()

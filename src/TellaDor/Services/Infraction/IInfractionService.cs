@@ -8,5 +8,7 @@ namespace TellaDor.Services.Infraction
         /// The handler hears every infraction committed from now on.
         /// </summary>
         void SubscribeAnyInfraction(Action<InfractionEventData> handler);
+
+        void UnsubscribeAnyInfraction(Action<InfractionEventData> handler);
     }
 }

@@ -34,6 +34,11 @@ namespace TellaDor.Services.Infraction
             _anyInfraction += handler;
         }
 
+        public void UnsubscribeAnyInfraction(Action<InfractionEventData> handler)
+        {
+            _anyInfraction -= handler;
+        }
+
         public void CommitInfraction(InfractionId id)
         {
             _anyInfraction?.Invoke(new InfractionEventData(id));

@@ -75,9 +75,12 @@ namespace TellaDor.Services.TrainingManager
                 NetMessageType.TM_ASSET_STATUS_RESPONSE, ReceiveTMAssetStatusSync);
         }
         /// <summary>
-        /// Assets reported as inactive are moved far out of view rather than deactivated.
+        /// Assets reported as inactive are moved far out of view rather than deactivated. Their
+        /// positions are kept to put them back when they are reported active again.
         /// </summary>
         Vector3 unusedPos = new Vector3(5000, 5000, 5000);
+        private readonly System.Collections.Generic.Dictionary<GameObject, Vector3> hiddenPositions =
+            new System.Collections.Generic.Dictionary<GameObject, Vector3>();
         private void ReceiveTMAssetStatusSync(BaseNetMessage netMessage)
         {
             TMAssetStatusNetMessage tmAssetStatusMessage = (TMAssetStatusNetMessage) netMessage;
@@ -93,9 +96,12 @@ namespace TellaDor.Services.TrainingManager
                     if (assetData.status)
                     {
                         networkGameobject.SetActive(assetData.status);
+                        if (hiddenPositions.Remove(networkGameobject, out Vector3 position))
+                            networkGameobject.transform.position = position;
                     }
                     else
                     {
+                        hiddenPositions.TryAdd(networkGameobject, networkGameobject.transform.position);
                         networkGameobject.gameObject.transform.position = unusedPos;
                     }
 

@@ -231,9 +231,8 @@ namespace TellaDor.Services.TrainingManager
 
         private void HideLoadingScreen()
         {
-            // This unsubscribes HideLoadingScreen, but the handler added in InitializeInScene is
-            // OnloadCompleteMethods, so that subscription stays in place.
-            _orchestrator.OnLoadComplete -= HideLoadingScreen;
+            // Unsubscribes the handler added in InitializeInScene, so it runs only once.
+            _orchestrator.OnLoadComplete -= OnloadCompleteMethods;
             _guiService.HideAllScreens();
         }
 

@@ -142,7 +142,7 @@ namespace TellaDor.Services.TrainingManager
         {
             TMExerciseLocutions locutions = new TMExerciseLocutions();
 
-            FileStream fs = new FileStream(path, FileMode.Open);
+            using FileStream fs = new FileStream(path, FileMode.Open);
             XmlRootAttribute xmlRootAttribute = new XmlRootAttribute() {ElementName = "TMExerciseLocutions"};
             XmlSerializer serializer = new XmlSerializer(typeof(TMExerciseLocutions), xmlRootAttribute);
             // DTDs are ignored and external resolution is turned off while the locutions XML is

@@ -92,15 +92,18 @@ namespace TellaDor.Services.Audio.Managers {
 
 		/// <summary>
 		/// The ref parameter lets StopEvent null out the stored id, so a later infraction can start
-		/// the alarm again.
+		/// the alarm again. An alarm still waiting for its delay is dropped as well.
 		/// </summary>
 		private void StopBeltAlarmSound(ref PlayingAudioId AlarmAudio) {
+			coroutineService.StopAllCoroutines(this);
 			StopEvent(ref AlarmAudio, true);
 		}
 
 		protected override void FinalizeManager()
 		{
 			StopBeltAlarmSound(ref AlarmAudio);
+			infractionService.OnServiceReady -= OnInfractionServiceReady;
+			infractionService.UnsubscribeAnyInfraction(OnInfraction);
 			_databus.UnsubscribeOnChangeValue(DataBusKey.IgnitionKey, KeyStatus);
 			_databus.UnsubscribeOnChangeValue(DataBusKey.Belt, BeltStatus);
 		}

@@ -22,8 +22,8 @@ namespace TellaDor.Services.Audio.Managers {
 		private bool _sideshiftPlaying;
 
 		/// <summary>
-		/// The controllers are filled when the vehicle is ready. UpdateManager uses them with no
-		/// null check until then.
+		/// The controllers are filled when the vehicle is ready. UpdateManager does nothing until
+		/// then.
 		/// </summary>
 		protected override void InitManager()
 		{
@@ -39,6 +39,8 @@ namespace TellaDor.Services.Audio.Managers {
 
 		protected override void UpdateManager()
 		{
+			if (_ignitionController == null)
+				return;
 			GameObject StabilizerSoundSource = _vehicleService.MainVehicle.Model3D;
 
 			// With the ignition off or blocked, any running hydraulic sound is ended once with a

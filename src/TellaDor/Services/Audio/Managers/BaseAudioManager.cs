@@ -109,13 +109,13 @@ namespace TellaDor.Services.Audio.Managers {
 				return null;
 			}
 
-			PlayingAudioId playingID = globalAudioService.PlayEvent(audioId, go);
-			// playingAudios is null after Finish, so playing after that is not tracked and returns
-			// null.
+			// playingAudios is null after Finish, so nothing is played after that and null is
+			// returned.
 			if (ObjectUtil.IsNull(playingAudios)) {
 				return null;
 			}
 
+			PlayingAudioId playingID = globalAudioService.PlayEvent(audioId, go);
 			playingAudios.Add(playingID);
 			return playingID;
 		}
