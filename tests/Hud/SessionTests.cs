@@ -96,6 +96,11 @@ namespace Tests.Hud
             bus.Write(key, 0f);
             bus.Write(key, 1f);
             Assert.Equal("<Blinks>3</Blinks>", counter.BuildXmlNode());
+
+            // A counter given no bus is disabled without error.
+            var unbound = new StatistActiveCounter("Blinks", key);
+            unbound.SubscribeBus(null);
+            unbound.OnDisable();
         }
 
         [Fact]
