@@ -55,9 +55,9 @@ namespace TellaDor.Services.Audio.Managers {
 			infractionService.SubscribeAnyInfraction(OnInfraction);
 		}
 
-		private void OnInfraction(Infraction.InfractionEventData obj)
+		private void OnInfraction(Infraction.InfractionEventData infraction)
 		{
-			if (obj.Id == Infraction.InfractionId.SecurityBelt)
+			if (infraction.Id == Infraction.InfractionId.SecurityBelt)
 			{
 				coroutineService.StartCoroutine(this, PlayBeltAlarmSound());
 			}
@@ -73,18 +73,18 @@ namespace TellaDor.Services.Audio.Managers {
 			}
 		}
 		
-		private void KeyStatus(DataBusObject obj)
+		private void KeyStatus(DataBusObject data)
 		{
-			_keyState = (int) obj.Value;
+			_keyState = (int) data.Value;
 			// The alarm stops only for negative key values.
 			if (_keyState < 0) {
 				StopBeltAlarmSound(ref AlarmAudio);
 			}
 		}
 
-		private void BeltStatus(DataBusObject obj)
+		private void BeltStatus(DataBusObject data)
 		{
-			_beltState = (bool) obj.Value;			
+			_beltState = (bool) data.Value;			
 			if (_beltState) {
 				StopBeltAlarmSound(ref AlarmAudio);
 			}

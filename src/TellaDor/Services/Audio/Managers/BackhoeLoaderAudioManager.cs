@@ -27,10 +27,10 @@ namespace TellaDor.Services.Audio.Managers {
 		/// </summary>
 		protected override void InitManager()
 		{
-			_vehicleService.SubscribeVehicleReady(OnServiceReady);
+			_vehicleService.SubscribeVehicleReady(OnVehicleReady);
 		}
 
-		private void OnServiceReady()
+		private void OnVehicleReady()
 		{
 			_stabilizersController = _vehicleService.MainVehicle.Dynamics.GetInteriorComponent<IStabilizers>();
 			_excavatorController = _vehicleService.MainVehicle.GetComponentInVehicle<ExcavatorControl>();

@@ -42,12 +42,12 @@ namespace TellaDor.Services.Audio.Managers {
 		/// for its scene initialization.
 		/// </summary>
 		[Inject]
-		protected virtual void Resolve(IOrchestrator o)
+		protected virtual void Resolve(IOrchestrator orchestrator)
 		{
-			if (o.OrchestratorReady)
+			if (orchestrator.OrchestratorReady)
 				InitializeInScene();
 			else
-				SubscribeToFlow(o);
+				SubscribeToFlow(orchestrator);
 		}
 
 		public void SubscribeToFlow(IOrchestrator orchestrator)
