@@ -16,7 +16,7 @@ namespace TellaDor.Services.Audio {
 
 		[Inject] private IGlobalAudioService globalAudioService = default;
 		[Inject] private IVehicleService vehicleService = default;
-		[Inject] private IFactory<GameObject[], GameObject, bool> logicVehicleSounds = default;  
+		[Inject] private IFactory<GameObject[], GameObject, bool> vehicleSoundsFactory = default;  
 		[Inject] private IOrchestrator orchestrator = default;
 
 		#endregion
@@ -54,11 +54,11 @@ namespace TellaDor.Services.Audio {
 			if (ObjectUtil.IsNotNull(vehicleService.StaticInfo.VehicleSounds)) {
 				
 				if (vehicleService.StaticInfo.VehicleSounds.AudioManagers != null)
-					logicVehicleSounds.Create(vehicleService.StaticInfo.VehicleSounds.AudioManagers, gameObject);
+					vehicleSoundsFactory.Create(vehicleService.StaticInfo.VehicleSounds.AudioManagers, gameObject);
 
 				// Audio pieces are created only when a bank has loaded.
 				if (globalAudioService.IsBankLoaded())
-					logicVehicleSounds.Create(vehicleService.StaticInfo.VehicleSounds.audioPieces, gameObject);
+					vehicleSoundsFactory.Create(vehicleService.StaticInfo.VehicleSounds.audioPieces, gameObject);
 			}
 			
 			// Loading must come before Init so that managers found in the scene are initialized
