@@ -38,7 +38,7 @@ namespace TellaDor.Services.Audio {
 		public void InitializeInScene(IExerciseConfiguration exerciseConfiguration)
 		{
 			if (CheckInstance()) {
-				OnServiceFailed?.Invoke(this, 19, 1,
+				OnServiceFailed?.Invoke(this, ExceptionType.ELEMENT_INSTANCED_TWICE, ExceptionLevel.ABORT_EXERCISE,
 					$"Service {ServiceName} has been instanced twice");
 				return;
 			}
