@@ -45,7 +45,7 @@ namespace TellaDor.Services.TrainingManager
         public event System.Action OnExerciseEnded;
         public event ServiceReady OnServiceReady;
         public event ServiceInitializationFailed OnServiceFailed;
-        private NetworkMessageID tmAssetStatusMessage;
+        private NetworkMessageID tmAssetStatusMessageId;
 
         public void InitializeInScene(IExerciseConfiguration exerciseConfiguration)
         {
@@ -71,7 +71,7 @@ namespace TellaDor.Services.TrainingManager
             // Asset status requests from this client are relayed by the server to the other peers.
             // Answers come back as TM_ASSET_STATUS_RESPONSE.
             networkMessageService.RegisterServerBroadcastOthers<EmptyNetMessage>(NetMessageType.TM_ASSET_STATUS_REQUEST);
-            tmAssetStatusMessage = networkMessageService.RegisterClientMessageHandler<TMAssetStatusNetMessage>(
+            tmAssetStatusMessageId = networkMessageService.RegisterClientMessageHandler<TMAssetStatusNetMessage>(
                 NetMessageType.TM_ASSET_STATUS_RESPONSE, ReceiveTMAssetStatusSync);
         }
         /// <summary>
@@ -102,10 +102,10 @@ namespace TellaDor.Services.TrainingManager
                     else
                     {
                         hiddenPositions.TryAdd(networkGameobject, networkGameobject.transform.position);
-                        networkGameobject.gameObject.transform.position = unusedPos;
+                        networkGameobject.transform.position = unusedPos;
                     }
 
-                    networkGameobject.gameObject.transform.localScale = assetData.scale;
+                    networkGameobject.transform.localScale = assetData.scale;
                     OffsetTextureChildren(networkGameobject.transform);
 
                     if (networkGameobject.CompareTag("TM_Indication") &&
