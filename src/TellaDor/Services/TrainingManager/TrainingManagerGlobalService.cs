@@ -71,17 +71,17 @@ namespace TellaDor.Services.TrainingManager
             return template;
         }
 
-        private void LoadGoals(ExerciseTemplate _template)
+        private void LoadGoals(ExerciseTemplate template)
         {
             // Goals are cleared before the null check, so loading an exercise without goals leaves
             // the list empty.
             goals.Clear();
-            if (_template.TrainingManagerExercise.Goals == null)
+            if (template.TrainingManagerExercise.Goals == null)
             {
                 return;
             }
 
-            foreach (TMGoal goal in _template.TrainingManagerExercise.Goals)
+            foreach (TMGoal goal in template.TrainingManagerExercise.Goals)
             {
                 goals.Add(goal);
             }
@@ -115,7 +115,7 @@ namespace TellaDor.Services.TrainingManager
         {
             DirectoryInfo directoryInfo = new DirectoryInfo(Path.GetDirectoryName(path));
             DirectoryInfo localizations = directoryInfo.GetDirectories().FirstOrDefault(x => x.Name == "locutions");
-            string exerciseNameWith = Path.GetFileNameWithoutExtension(path);
+            string exerciseName = Path.GetFileNameWithoutExtension(path);
 
             if (localizations == null)
             {
@@ -125,7 +125,7 @@ namespace TellaDor.Services.TrainingManager
 
             // Matches files in "locutions" whose names start with the exercise name and end in
             // "loc". When several match, the first one returned is used.
-            string[] files = Directory.GetFiles(localizations.FullName, exerciseNameWith + "*" + "loc");
+            string[] files = Directory.GetFiles(localizations.FullName, exerciseName + "*" + "loc");
 
             if (files.Count() > 0)
             {
