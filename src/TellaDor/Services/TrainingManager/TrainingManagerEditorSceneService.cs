@@ -335,10 +335,10 @@ namespace TellaDor.Services.TrainingManager
         /// repeated placement, so every later ground click places another copy until Escape, Undo
         /// or Redo.
         /// </summary>
-        public GameObject CreateItem(GameObject prefab, TMItemType type, Vector3 ground, Quaternion q)
+        public GameObject CreateItem(GameObject prefab, TMItemType type, Vector3 ground, Quaternion rotation)
         {
             prefab = prefab == null ? itemCreator.GetPrefab(type) : prefab;
-            GameObject ret = itemCreator.CreateItem(prefab, type, ground, q);
+            GameObject item = itemCreator.CreateItem(prefab, type, ground, rotation);
             _createPrefabOnClick = IsCreateOnClickType(type);
             if (_createPrefabOnClick)
             {
@@ -348,7 +348,7 @@ namespace TellaDor.Services.TrainingManager
 
             _addItemController.EnablePanel(false);
 
-            return ret;
+            return item;
         }
 
         public void Execute(ITMCommand command)
@@ -392,10 +392,10 @@ namespace TellaDor.Services.TrainingManager
         {
             // This assumes the runtime menu has at least one CursorController, possibly an
             // inactive one. The first one found shows the loading state.
-            CursorController[] images = _tmRuntimeMenu.GetComponentsInChildren<CursorController>(true);
-            images[0].loading();
+            CursorController[] cursors = _tmRuntimeMenu.GetComponentsInChildren<CursorController>(true);
+            cursors[0].loading();
             
-            StartCoroutine(CreateTrafficLoading(trafficVehicles, images[0]));
+            StartCoroutine(CreateTrafficLoading(trafficVehicles, cursors[0]));
             }
             
         /// <summary>
@@ -431,9 +431,9 @@ namespace TellaDor.Services.TrainingManager
             _frManager.CreateFreeRouteNode(freeRoute, pos);
         }
 
-        public void CreateCircuitLineNode(CircuitLineController freeRoute, Vector3 pos)
+        public void CreateCircuitLineNode(CircuitLineController line, Vector3 pos)
         {
-            _lineManager.CreateCircuitLineNode(freeRoute, pos);
+            _lineManager.CreateCircuitLineNode(line, pos);
         }
 
         void InitGizmos()
