@@ -22,7 +22,7 @@ namespace TellaDor.HUD
         [Inject] protected DiContainer _container;
         [Inject(Id = "descriptorsToComponents")]
         protected Dictionary<string, string> DescriptorToComponent;
-        [Inject] protected ISimulatorModes gmk;
+        [Inject] protected ISimulatorModes _simulatorModes;
         [Inject] private ILocalizationService _localization;
 
         #endregion
@@ -99,11 +99,11 @@ namespace TellaDor.HUD
             //  I means the HWidget will be in the Hierarchy under the HComponent
             for (int k = 0; k < transform.childCount; k++)
             {
-                HWidget HW = transform.GetChild(k).GetComponent<HWidget>();
-                if (HW != null)
+                HWidget widget = transform.GetChild(k).GetComponent<HWidget>();
+                if (widget != null)
                 {
-                    HW.ParentComponent = this;
-                    HW.ContainerScreen = screen;
+                    widget.ParentComponent = this;
+                    widget.ContainerScreen = screen;
                 }
             }
 

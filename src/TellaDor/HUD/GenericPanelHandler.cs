@@ -19,7 +19,7 @@ namespace TellaDor.HUD
     {
         [Inject] protected IDataBusService databus;
         [Inject] protected IVehicleDatabaseService vehicledb;
-        [Inject] protected IVehicleService hba;
+        [Inject] protected IVehicleService vehicleService;
         [Inject] protected ICoroutineService coroutineService;
 
         private bool _initialized = false;

@@ -21,7 +21,7 @@ namespace TellaDor.HUD
         public override void InitializeComponent(IHScreen screen, IHComponentDescriptor descriptor)
         {
             base.InitializeComponent(screen, descriptor);
-            userVehicleHelper = hba.StaticInfo;
+            userVehicleHelper = vehicleService.StaticInfo;
         }
 
         protected virtual void OnDestroy()
