@@ -123,17 +123,17 @@ namespace TellaDor.HUD
                     SetActive(sprite, false);
         }
 
-        protected virtual void ApplyReverseOnPanel(DataBusObject obj)
+        protected virtual void ApplyReverseOnPanel(DataBusObject dataBusObject)
         {
             if (IsEngineRunning || KeyState == 0 && !IsEngineRunning)
             {
-                var result = !(bool)obj.Value;
-                foreach (var sprite in sprites[obj.Id])
+                var result = !(bool)dataBusObject.Value;
+                foreach (var sprite in sprites[dataBusObject.Id])
                     SetActive(sprite, result);
             }
             else
             {
-                foreach (var sprite in sprites[obj.Id])
+                foreach (var sprite in sprites[dataBusObject.Id])
                     SetActive(sprite, false);
             }
         }
@@ -185,11 +185,11 @@ namespace TellaDor.HUD
         protected virtual void DisplayIndicators(bool state)
         {
             if (!_updateSpriteStates) return;
-            foreach (var a in sprites)
+            foreach (var entry in sprites)
             {
-                foreach (var sprite in a.Value)
+                foreach (var sprite in entry.Value)
                 {
-                    SetActive(sprite, GetValue(a.Key, state));
+                    SetActive(sprite, GetValue(entry.Key, state));
                 }
             }
         }
@@ -197,9 +197,9 @@ namespace TellaDor.HUD
         protected virtual void ForceDisplayIndicators(bool state)
         {
             if (!_updateSpriteStates) return;
-            foreach (var a in sprites)
+            foreach (var entry in sprites)
             {
-                foreach (var sprite in a.Value)
+                foreach (var sprite in entry.Value)
                 {
                     SetActive(sprite, state);
                 }

@@ -222,11 +222,11 @@ namespace TellaDor.HUD
             if (_telemetryService.TryGetValue(TelemetryId.IgnitionKey, out var value))
             {
                 // The float is cut toward zero, so 0.9 gives key state 0.
-                int isRunning = (int)value;
+                int keyState = (int)value;
                 // The handler fires only on a change, so a constant reading does not restart the
                 // lamp test each frame.
-                if (KeyState != isRunning)
-                    OnIgnitionKey(isRunning);
+                if (KeyState != keyState)
+                    OnIgnitionKey(keyState);
             }
         }
 
@@ -258,11 +258,11 @@ namespace TellaDor.HUD
         protected virtual void DisplayIndicators(bool state)
         {
             if (!_updateSpriteStates) return;
-            foreach (var a in sprites)
+            foreach (var entry in sprites)
             {
-                foreach (var sprite in a.Value)
+                foreach (var sprite in entry.Value)
                 {
-                    SetActive(sprite, GetValue(a.Key, state));
+                    SetActive(sprite, GetValue(entry.Key, state));
                 }
             }
         }
@@ -270,9 +270,9 @@ namespace TellaDor.HUD
         protected virtual void ForceDisplayIndicators(bool state)
         {
             if (!_updateSpriteStates) return;
-            foreach (var a in sprites)
+            foreach (var entry in sprites)
             {
-                foreach (var sprite in a.Value)
+                foreach (var sprite in entry.Value)
                 {
                     SetActive(sprite, state);
                 }

@@ -125,7 +125,7 @@ namespace TellaDor.HUD
         /// <summary>
         /// Moves the selection to the Accept button only while the input field has focus.
         /// </summary>
-        private void ReturnButtonPressed(InputEventData obj)
+        private void ReturnButtonPressed(InputEventData eventData)
         {
             if (cipLoginDescriptor.CIPInputField.isFocused)
             {

@@ -72,9 +72,9 @@ namespace TellaDor.HUD
 
         /// <summary>
         /// All three light keys share this handler, so the flag is recomputed from the bus each
-        /// time instead of taken from obj.
+        /// time instead of taken from dataBusObject.
         /// </summary>
-        private void OnValueLights(DataBusObject obj)
+        private void OnValueLights(DataBusObject dataBusObject)
         {
             _isAnyLight = IsAnyLightOn();
             if (!Initialized) return;
