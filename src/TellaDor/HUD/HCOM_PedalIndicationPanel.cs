@@ -30,9 +30,9 @@ namespace TellaDor.HUD
         {
             // The handlers are set here, so a later ShowComponent call replaces them.
             _handlers[DriverTargetService.TargetKey.Accelerator] =
-                (HCOM_PedalHandler)GetComponent<HCOM_AcceleratorHandler>();
-            _handlers[DriverTargetService.TargetKey.Clutch] = (HCOM_PedalHandler)GetComponent<HCOM_ClutchHandler>();
-            _handlers[DriverTargetService.TargetKey.Brake] = (HCOM_PedalHandler)GetComponent<HCOM_BrakeHandler>();
+                GetComponent<HCOM_AcceleratorHandler>();
+            _handlers[DriverTargetService.TargetKey.Clutch] = GetComponent<HCOM_ClutchHandler>();
+            _handlers[DriverTargetService.TargetKey.Brake] = GetComponent<HCOM_BrakeHandler>();
             // The panel starts hidden; only a PedalIndicationMessageData makes it visible.
             gameObject.SetActive(false);
         }

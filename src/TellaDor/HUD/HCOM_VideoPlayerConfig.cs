@@ -42,7 +42,7 @@ namespace TellaDor.HUD
             // 1920 = 5760 x 1080. If the screen number is missing, the index is 0 and the width is
             // 0.
             int width = movieScreenIndex * RESOLUTION_WIDTH;
-            int height = (int) RESOLUTION_HEIGHT;
+            int height = RESOLUTION_HEIGHT;
             // A new texture is made every time the component is shown, and the previous one is
             // released.
             if (videoPlayerConfigDesc.videoPlayer.targetTexture != null)

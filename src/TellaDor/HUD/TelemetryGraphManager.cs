@@ -223,8 +223,7 @@ namespace TellaDor.HUD
                     }
 
                     //Show the actual values in the graph
-                    Vector2 newPoint = new Vector2(time, channel.value);
-                    graph.AddPoint(channel.channelId, newPoint);
+                    graph.AddPoint(channel.channelId, new Vector2(time, channel.value));
                 }
 
                 // Refresh the graph
