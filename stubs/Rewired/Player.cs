@@ -3,17 +3,16 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// Rewired's input event data, in the global namespace: callers see it without importing Rewired.
-public struct InputEventData
-{
-    public Rewired.Player player;
-    public int actionId;
-    public Rewired.InputActionEventType eventType;
-    public Rewired.UpdateLoopType updateLoop;
-}
-
 namespace Rewired
 {
+    public struct InputActionEventData
+    {
+        public Player player;
+        public int actionId;
+        public InputActionEventType eventType;
+        public UpdateLoopType updateLoop;
+    }
+
     public enum UpdateLoopType
     {
         Update
@@ -43,7 +42,7 @@ namespace Rewired
 
         private class Subscription
         {
-            public Action<InputEventData> callback;
+            public Action<InputActionEventData> callback;
             public UpdateLoopType updateLoop;
             public InputActionEventType eventType;
             public int actionId;
@@ -93,16 +92,16 @@ namespace Rewired
             foreach (var s in subscriptions.ToArray())
             {
                 if (s.actionId == actionId && s.eventType == type)
-                    s.callback(new InputEventData { player = this, actionId = actionId, eventType = type, updateLoop = s.updateLoop });
+                    s.callback(new InputActionEventData { player = this, actionId = actionId, eventType = type, updateLoop = s.updateLoop });
             }
         }
 
-        public void AddInputEventDelegate(Action<InputEventData> callback, UpdateLoopType updateLoop, InputActionEventType eventType, int actionId)
+        public void AddInputEventDelegate(Action<InputActionEventData> callback, UpdateLoopType updateLoop, InputActionEventType eventType, int actionId)
         {
             subscriptions.Add(new Subscription { callback = callback, updateLoop = updateLoop, eventType = eventType, actionId = actionId });
         }
 
-        public void RemoveInputEventDelegate(Action<InputEventData> callback, UpdateLoopType updateLoop, InputActionEventType eventType, int actionId)
+        public void RemoveInputEventDelegate(Action<InputActionEventData> callback, UpdateLoopType updateLoop, InputActionEventType eventType, int actionId)
         {
             subscriptions.RemoveAll(s => s.callback == callback && s.updateLoop == updateLoop && s.eventType == eventType && s.actionId == actionId);
         }

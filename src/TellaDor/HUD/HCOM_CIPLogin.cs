@@ -5,6 +5,7 @@ using TellaDor.Services;
 using TellaDor.HUD.DataObject;
 using Zenject;
 using TMPro;
+using Rewired;
 
 namespace TellaDor.HUD
 {
@@ -125,7 +126,7 @@ namespace TellaDor.HUD
         /// <summary>
         /// Moves the selection to the Accept button only while the input field has focus.
         /// </summary>
-        private void ReturnButtonPressed(InputEventData eventData)
+        private void ReturnButtonPressed(InputActionEventData eventData)
         {
             if (cipLoginDescriptor.CIPInputField.isFocused)
             {

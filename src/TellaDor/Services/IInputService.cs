@@ -11,12 +11,12 @@ namespace TellaDor.Services
 
         bool GetButtonDown(int actionId);
 
-        void SubscribeButtonPressed(Action<InputEventData> handler, int actionId);
+        void SubscribeButtonPressed(Action<InputActionEventData> handler, int actionId);
 
-        void UnsubscribeButtonPressed(Action<InputEventData> handler, int actionId);
+        void UnsubscribeButtonPressed(Action<InputActionEventData> handler, int actionId);
 
-        void SubscribeButtonReleased(Action<InputEventData> handler, int actionId);
+        void SubscribeButtonReleased(Action<InputActionEventData> handler, int actionId);
 
-        void UnsubscribeButtonReleased(Action<InputEventData> handler, int actionId);
+        void UnsubscribeButtonReleased(Action<InputActionEventData> handler, int actionId);
     }
 }

@@ -47,22 +47,22 @@ namespace TellaDor.Services
 
         public bool GetButtonDown(int actionId) => player != null && player.GetButtonDown(actionId);
 
-        public void SubscribeButtonPressed(Action<InputEventData> handler, int actionId)
+        public void SubscribeButtonPressed(Action<InputActionEventData> handler, int actionId)
         {
             player?.AddInputEventDelegate(handler, UpdateLoopType.Update, InputActionEventType.ButtonJustPressed, actionId);
         }
 
-        public void UnsubscribeButtonPressed(Action<InputEventData> handler, int actionId)
+        public void UnsubscribeButtonPressed(Action<InputActionEventData> handler, int actionId)
         {
             player?.RemoveInputEventDelegate(handler, UpdateLoopType.Update, InputActionEventType.ButtonJustPressed, actionId);
         }
 
-        public void SubscribeButtonReleased(Action<InputEventData> handler, int actionId)
+        public void SubscribeButtonReleased(Action<InputActionEventData> handler, int actionId)
         {
             player?.AddInputEventDelegate(handler, UpdateLoopType.Update, InputActionEventType.ButtonJustReleased, actionId);
         }
 
-        public void UnsubscribeButtonReleased(Action<InputEventData> handler, int actionId)
+        public void UnsubscribeButtonReleased(Action<InputActionEventData> handler, int actionId)
         {
             player?.RemoveInputEventDelegate(handler, UpdateLoopType.Update, InputActionEventType.ButtonJustReleased, actionId);
         }

@@ -39,12 +39,12 @@ namespace VehicleDynamics.Input
             inputService.SubscribeButtonReleased(KeyReleased, KeyActive);
         }
 
-        private void KeyReleased(InputEventData obj)
+        private void KeyReleased(InputActionEventData obj)
         {
             component.KeyInputState=false;
         }
 
-        private void KeyPressed(InputEventData obj)
+        private void KeyPressed(InputActionEventData obj)
         {
             component.KeyInputState=true;
         }

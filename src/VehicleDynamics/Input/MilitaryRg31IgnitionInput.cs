@@ -44,12 +44,12 @@ namespace VehicleDynamics.Input
             inputService.SubscribeButtonReleased(KeyReleased, KeyActive);
         }
 
-        private void KeyReleased(InputEventData obj)
+        private void KeyReleased(InputActionEventData obj)
         {
             component.KeyActive=false;
         }
 
-        private void KeyPressed(InputEventData obj)
+        private void KeyPressed(InputActionEventData obj)
         {
             component.KeyActive=true;
         }

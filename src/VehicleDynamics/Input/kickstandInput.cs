@@ -27,12 +27,12 @@ namespace VehicleDynamics.Input
             inputService.SubscribeButtonReleased(OnDismount, kickstandId);
         }
 
-        void OnMount(InputEventData obj)
+        void OnMount(InputActionEventData obj)
         {
             kickStand.Mount(true);
         }
 
-        void OnDismount(InputEventData obj)
+        void OnDismount(InputActionEventData obj)
         {
             kickStand.Mount(false);
         }
