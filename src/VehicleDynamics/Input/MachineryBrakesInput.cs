@@ -58,8 +58,8 @@ namespace VehicleDynamics.Input
 
             int value = Utils.Float2ODBII(brake);
             vehicleInput.SetHiddenBrake(handbrakeValue);
-            // Channel 2 takes the brake value after conversion to an integer.
-            SetValue(2, value);
+            // InputData.Brake takes the brake value after conversion to an integer.
+            SetValue(InputData.Brake, value);
         }
     }
 }
