@@ -58,9 +58,9 @@ namespace VehicleDynamics.Input
 
             float delta = nRearBrakeAxis * nFrontBrakePercent;
 
-            float nFrontBrakeAxis = nRearBrakeAxis * nRearBrakePercent;
+            float nRearBrake = nRearBrakeAxis * nRearBrakePercent;
             component.SetFrontBrakeInput(inputService.GetAxis(frontBrakeId) + delta);
-            component.SetRearBrakeInput(nFrontBrakeAxis);
+            component.SetRearBrakeInput(nRearBrake);
         }
     }
 }
