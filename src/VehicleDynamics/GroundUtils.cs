@@ -51,7 +51,7 @@ namespace VehicleDynamics
 
             // The first child whose name matches is used, so duplicate names under the parent pick
             // whichever comes first; inactive children are included.
-            var otherComponents = (T[])parent.GetComponentsInChildren<T>(true);
+            var otherComponents = parent.GetComponentsInChildren<T>(true);
             foreach (var c in otherComponents)
             {
                 if (c.name == component.name)
