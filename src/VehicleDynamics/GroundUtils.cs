@@ -79,12 +79,12 @@ namespace VehicleDynamics
             destination.physicMaterial = origin.physicMaterial;
             destination.rough = origin.rough;
             destination.weathers = new System.Collections.Generic.List<WeatherGroundMaterialData>(); 
-            foreach (var newItem in origin.weathers)
+            foreach (var originItem in origin.weathers)
             {
                 WeatherGroundMaterialData item = new WeatherGroundMaterialData();
-                item.drag = newItem.drag;
-                item.grip = newItem.grip;
-                item.weather = newItem.weather;
+                item.drag = originItem.drag;
+                item.grip = originItem.grip;
+                item.weather = originItem.weather;
                 destination.weathers.Add(item); 
             }
         }
