@@ -300,11 +300,10 @@ public class LocalizationHandler
 
         foreach (string key in tmpTexts.Keys)
         {
-            string loweredValue = tmpTexts[key];
+            string value = tmpTexts[key];
             string referencedKey;
             string resultantText;
-            // Values here keep their original case despite the variable name.
-            ResolveReferences(tmpTexts, key, loweredValue, out referencedKey, out resultantText);
+            ResolveReferences(tmpTexts, key, value, out referencedKey, out resultantText);
             // copy the texts to the proper dictionary
             m_CurrentLanguageTexts[key] = resultantText;
 
