@@ -38,9 +38,7 @@ namespace UnityEngine.Networking
         {
             // Pass-through. Serialization comes entirely from the base class, acting on the child
             // rigidbody.
-            var W = base.OnSerialize(writer, forceAll);
-            
-            return W;
+            return base.OnSerialize(writer, forceAll);
         }
         
         public override void OnDeserialize(NetworkReader reader, bool initialState)
