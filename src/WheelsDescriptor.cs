@@ -98,8 +98,8 @@ public class WheelsDescriptor : BaseVehicleDescriptor
     /// </summary>
     public override bool ValidateDescriptor()
     {
-        int numWheels = axles.Count;
-        if (numWheels == 0)
+        int numAxles = axles.Count;
+        if (numAxles == 0)
         {
             ValidateMsg = "Axle list is in Wheels descriptor is empty. Please fill";
             return false;
@@ -116,7 +116,7 @@ public class WheelsDescriptor : BaseVehicleDescriptor
 
         // Each axle's index must equal its list position, so for three axles the indexes must be
         // 0, 1, 2; a duplicate or gap fails here.
-        for (int i = 0; i < numWheels; i++)
+        for (int i = 0; i < numAxles; i++)
         {
             var index = axles[i].index;
             if (index != i)
