@@ -34,12 +34,12 @@ public class WheelsPivotDescriptor : VehicleTextureDescriptor
     {
         frontWheels.Clear();
         backWheels.Clear();
-        Regex rxPanelImage = new Regex(RegularExpressionF, RegexOptions.IgnoreCase | RegexOptions.Singleline);
+        Regex rxFrontWheel = new Regex(RegularExpressionF, RegexOptions.IgnoreCase | RegexOptions.Singleline);
         // Lists are cleared first, so calling this again rebuilds them rather than adding
         // duplicates.
         foreach (MyList pivot in TransformPivots)
         {
-            var m = rxPanelImage.Match(pivot.TransformPivot.name);
+            var m = rxFrontWheel.Match(pivot.TransformPivot.name);
             if (m.Success)
                 FrontWheels.Add(pivot.TransformPivot);
             else
