@@ -120,8 +120,8 @@ namespace VehicleDynamics
         private void CheckFallOffCauseLean() //Motorbike
         {
             // Speed is normalised by maxSpeed, so 60 kph over 120 kph reads the curve at 0.5.
-            float speed = this.speed / maxSpeed;
-            float maxLeanValue = curveMaxLeanPerSpeed.Evaluate(speed);
+            float normalizedSpeed = speed / maxSpeed;
+            float maxLeanValue = curveMaxLeanPerSpeed.Evaluate(normalizedSpeed);
             // The roll is taken as a signed angle in degrees and scaled by the controller's
             // reference before being compared with the curve's limit for the current speed.
             if (Mathf.Abs(TransformEuler(vehicle.cachedRigidbody.transform.eulerAngles.z) / leanController.MaxRollReferenceToNormalize) > maxLeanValue)
