@@ -116,7 +116,7 @@ public class BodyTrackingService : MonoService, IBodyTrackingService, IBodytrack
     void UpdateHFData()
     {
 
-        var currentDataHF = receiverController.GetData();
+        receiverController.GetData();
     }
 
     void UpdateIsOnBike()
