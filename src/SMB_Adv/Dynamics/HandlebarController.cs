@@ -142,7 +142,7 @@ namespace SMB_Adv.Dynamics
         private void UpdateSteer() {
             // The data channel takes integers, so steer is scaled by 10000: 0.25 becomes 2500, and
             // anything finer than 0.0001 is truncated.
-            vehicle.data.Set((int)Channel.Input, (int)InputData.Steer, (int)(steerValue * 10000));
+            vehicle.data.Set(Channel.Input, InputData.Steer, (int)(steerValue * 10000));
         }
 
         private void UpateVisualHandlebar()

@@ -22,7 +22,7 @@ namespace SMB_Adv.Dynamics
         void Update()
         {
             // The engine channel holds rpm scaled by 1000. Init must run before the first Update.
-            float rpm = dynamicsController.GetVehicle().data.Get((int)VehiclePhysics.Channel.Vehicle, (int)VehiclePhysics.VehicleData.EngineRpm) / 1000f;
+            float rpm = dynamicsController.GetVehicle().data.Get(VehiclePhysics.Channel.Vehicle, VehiclePhysics.VehicleData.EngineRpm) / 1000f;
             float rpm01 = Tools.Scale01(rpm, dynamicsController.GetVehicle().engine.idleRpm, MaxRpm);
             // Below idle the rumble stops. rpm01 runs from 0 at idle to 1 at MaxRpm.
             if (rpm >= dynamicsController.GetVehicle().engine.idleRpm) output.PlayRumble(0, rpm01);

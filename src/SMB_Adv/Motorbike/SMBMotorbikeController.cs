@@ -65,8 +65,8 @@ namespace SMB_Adv.Motorbike
                 vehicleData = vehicle.data.Get(VehiclePhysics.Channel.Vehicle);
                 // Begins with manual gear 0 and automatic gear 4; RequestGear later overwrites
                 // only the manual gear.
-                inputData[(int)VehiclePhysics.InputData.ManualGear] = 0;
-                inputData[(int)VehiclePhysics.InputData.AutomaticGear] = 4;
+                inputData[VehiclePhysics.InputData.ManualGear] = 0;
+                inputData[VehiclePhysics.InputData.AutomaticGear] = 4;
                 babelController.Init();
                 rumbleController.Init();
                 ignitionBlockerController.Init();
@@ -120,9 +120,9 @@ namespace SMB_Adv.Motorbike
         /// </summary>
         private void UpdateThrottleAndBreak()
         {
-            inputData[(int)VehiclePhysics.InputData.Throttle] = (int)(inputs.Throttle * 10000.0f);
-            inputData[(int)VehiclePhysics.InputData.Brake] = (int)(inputs.FrontBrake * 10000.0f);
-            inputData[(int)VehiclePhysics.InputData.Handbrake] = (int)(inputs.RearBrake * 10000.0f);
+            inputData[VehiclePhysics.InputData.Throttle] = (int)(inputs.Throttle * 10000.0f);
+            inputData[VehiclePhysics.InputData.Brake] = (int)(inputs.FrontBrake * 10000.0f);
+            inputData[VehiclePhysics.InputData.Handbrake] = (int)(inputs.RearBrake * 10000.0f);
         }
 
         /// <summary>
@@ -130,7 +130,7 @@ namespace SMB_Adv.Motorbike
         /// </summary>
         private void UpdateSteer()
         {
-            inputData[(int)VehiclePhysics.InputData.Steer] = (int)(inputs.Steer * 10000.0f);
+            inputData[VehiclePhysics.InputData.Steer] = (int)(inputs.Steer * 10000.0f);
         }
 
         /// <summary>
@@ -140,7 +140,7 @@ namespace SMB_Adv.Motorbike
         private void UpdateIgnitionBlocker()
         {
             if (ignitionBlockerController.IsIgnitionBlocked() && allowIgnitioBlocking)
-                inputData[(int)VehiclePhysics.InputData.Key] = (int)KeyPosition.Lock;
+                inputData[VehiclePhysics.InputData.Key] = (int)KeyPosition.Lock;
         }
 
 
@@ -154,7 +154,7 @@ namespace SMB_Adv.Motorbike
             if (!allowIgnitioBlocking || !ignitionBlockerController.IsIgnitionBlocked())
             {
                 if (babelController.GetAnalogicSignalValue(BabelSignal.RearBrake) > 0.5f)
-                    inputData[(int)VehiclePhysics.InputData.Key] = (int)KeyPosition.Start;
+                    inputData[VehiclePhysics.InputData.Key] = (int)KeyPosition.Start;
             }
             else
             {
@@ -167,7 +167,7 @@ namespace SMB_Adv.Motorbike
         /// </summary>
         public void RequestGear(int gear)
         {
-            inputData[(int)VehiclePhysics.InputData.ManualGear] = gear;
+            inputData[VehiclePhysics.InputData.ManualGear] = gear;
         }
 
         public VehiclePhysics.VPTwoWheelController GetVehicle() => vehicle;
