@@ -113,15 +113,13 @@ namespace SMB_Adv.IO
             // If Babel disabled, use debug input
             if (!isBabelEnabled)
             {
-                float hbSteer = Input.GetAxis("Horizontal");
-                Steer = hbSteer;
+                Steer = Input.GetAxis("Horizontal");
             }
             else
             {
                 // The Babel steer signal arrives as 0..1 and is mapped to -1..1, so 0.5 means
                 // centered.
-                float hbSteer = Tools.Scale(babelController.GetAnalogicSignalValue(BabelSignal.Steer), 0f, 1f, -1f, 1f);
-                Steer = hbSteer;
+                Steer = Tools.Scale(babelController.GetAnalogicSignalValue(BabelSignal.Steer), 0f, 1f, -1f, 1f);
             }
         }
 
@@ -139,13 +137,11 @@ namespace SMB_Adv.IO
             // If Babel enabled, use Babel input
             if (isBabelEnabled)
             {
-                float hbTorque = Tools.ScaleMinus1To1(babelController.GetAnalogicSignalValue(BabelSignal.HBToque));
-                HBTorque = hbTorque;
+                HBTorque = Tools.ScaleMinus1To1(babelController.GetAnalogicSignalValue(BabelSignal.HBToque));
             }
             else
             {
-                float hbSteer = Input.GetAxis("Joy1Axis4");
-                HBTorque = hbSteer;
+                HBTorque = Input.GetAxis("Joy1Axis4");
             }
         }
 
