@@ -25,7 +25,7 @@ namespace SMB_Adv.DynamicsFileSettings
         {
             // Keyframe count of the curve, read before the editor is opened; a curve with no keys
             // skips the grid-range setup below.
-            int lastFile = curve.length;
+            int keyCount = curve.length;
             dynamicSettingsController.RtAnimationCurve.GetLastFile();
             dynamicSettingsController.RtAnimationCurve.NewWindow(dynamicSettingsController.windowStartingPosition);
             // Subscribed on every open; the close handler unsubscribes so repeated opens do not
@@ -39,7 +39,7 @@ namespace SMB_Adv.DynamicsFileSettings
             // The returned min/max is discarded, so this call has no effect on the editor.
             GetMinMaxYValue(curve);
 
-            if (lastFile > 0)
+            if (keyCount > 0)
             {
                 dynamicSettingsController.RtAnimationCurve.SetGradXRange(0.0f, 1.0f);
                 dynamicSettingsController.RtAnimationCurve.SetGradYRange(0.0f,1.0f);
