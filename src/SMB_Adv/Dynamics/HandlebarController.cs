@@ -43,7 +43,7 @@ namespace SMB_Adv.Dynamics
         [SerializeField] private VPWheelCollider frontWheel;
 
         private Quaternion initialRotation;
-        private float vilusaAngleModifier; //The angle modifier of the visual handlebar
+        private float visualAngleModifier; //The angle modifier of the visual handlebar
 
         private float handlebarHardnessValue = 0;
         private float nHBTargetPositon;
@@ -73,7 +73,7 @@ namespace SMB_Adv.Dynamics
             initialRotation = handlebar.localRotation;
             // Ratio from wheel steer to visual handlebar angle, e.g. 40 / 20 = 2, so a 10 degree
             // wheel steer shows as 20. maxSteerAngle must be non-zero.
-            vilusaAngleModifier = maxVisualHBAngle / vehicle.maxSteerAngle;
+            visualAngleModifier = maxVisualHBAngle / vehicle.maxSteerAngle;
 
             // Feeling output is started before any Update sends hardness or position.
             outputService.StartFeelingOutput();
@@ -148,7 +148,7 @@ namespace SMB_Adv.Dynamics
         private void UpateVisualHandlebar()
         {
             // Rotation is relative to the rest pose captured in Initialize.
-            handlebar.localRotation = initialRotation * Quaternion.AngleAxis(frontWheel.steerAngle * vilusaAngleModifier, Vector3.up);
+            handlebar.localRotation = initialRotation * Quaternion.AngleAxis(frontWheel.steerAngle * visualAngleModifier, Vector3.up);
         }
 
         /// <summary>
